@@ -1,0 +1,55 @@
+namespace nwpProfiler
+{
+    using System;
+
+    internal class NumSingleKindData
+    {
+        private string name;
+        public System.Collections.ArrayList ListWeatherFolderNames;
+        protected string sPathName = null;
+
+        public NumSingleKindData()
+        {
+        }
+
+        /// <summary>
+        /// Lists the subfolder names under FilePath, skipping "9999", in sorted string order.
+        /// Returns false and leaves the list empty if the folder cannot be read.
+        /// </summary>
+        public bool getWeathertFolderNames()
+        {
+            this.ListWeatherFolderNames = new System.Collections.ArrayList();
+            try
+            {
+                string[] directories = System.IO.Directory.GetDirectories(this.sPathName);
+                for (int i = 0; i < directories.Length; i++)
+                {
+                    string str = directories[i];
+                    string str2 = str.Substring(str.LastIndexOf(@"\") + 1, (str.Length - str.LastIndexOf(@"\")) - 1);
+                    if (str2 != "9999")
+                    {
+                        this.ListWeatherFolderNames.Add(str2);
+                    }
+                }
+                this.ListWeatherFolderNames.Sort();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public string FilePath
+        {
+            get
+            {
+                return this.sPathName;
+            }
+            set
+            {
+                this.sPathName = value;
+            }
+        }
+    }
+}
