@@ -25,7 +25,7 @@ namespace nwpProfiler
                 for (int i = 0; i < directories.Length; i++)
                 {
                     string str = directories[i];
-                    string str2 = str.Substring(str.LastIndexOf(@"\") + 1, (str.Length - str.LastIndexOf(@"\")) - 1);
+                    string str2 = System.IO.Path.GetFileName(str);
                     if (str2 != "9999")
                     {
                         this.ListWeatherFolderNames.Add(str2);

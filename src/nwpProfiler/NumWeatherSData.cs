@@ -30,7 +30,7 @@ namespace nwpProfiler
                     {
                         renvofen.micaps3.GlobalRes.micapsLog.WriteLine("LOG_12_剖面_层次判断" + this.pathName);
                     }
-                    string s = str2.Substring(str2.LastIndexOf(@"\") + 1, (str2.Length - str2.LastIndexOf(@"\")) - 1);
+                    string s = System.IO.Path.GetFileName(str2);
                     if (s != "9999")
                     {
                         // The names are stored as ints, so the sort is numeric: 850 comes before

@@ -169,10 +169,10 @@ namespace nwpProfiler
             ang = -ang * (float)Math.PI / 180;
 
             //求到屏幕
-            float baseX1, baseY1;
-            map.MemTY(baseX, baseY, out baseX1, out baseY1);
-            float baseX2, baseY2;
-            map.MemTY(baseX, baseY + 1, out baseX2, out baseY2);
+            float baseX1 = 0, baseY1 = 0;
+            map.MemTY(baseX, baseY, ref baseX1, ref baseY1);
+            float baseX2 = 0, baseY2 = 0;
+            map.MemTY(baseX, baseY + 1, ref baseX2, ref baseY2);
 
 
             float ang1; //正北是正方向

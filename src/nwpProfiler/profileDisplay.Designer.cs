@@ -42,6 +42,7 @@ namespace nwpProfiler
             this.listBox2 = new System.Windows.Forms.ListBox();
             this.button1 = new System.Windows.Forms.Button();
             this.setinibutton = new System.Windows.Forms.Button();
+            this.button4 = new System.Windows.Forms.Button();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
@@ -171,8 +172,9 @@ namespace nwpProfiler
             // 
             this.splitContainer3.Panel2.Controls.Add(this.button1);
             this.splitContainer3.Panel2.Controls.Add(this.setinibutton);
+            this.splitContainer3.Panel2.Controls.Add(this.button4);
             this.splitContainer3.Size = new System.Drawing.Size(205, 291);
-            this.splitContainer3.SplitterDistance = 241;
+            this.splitContainer3.SplitterDistance = 213;
             this.splitContainer3.TabIndex = 0;
             // 
             // splitContainer5
@@ -261,6 +263,17 @@ namespace nwpProfiler
             this.setinibutton.UseVisualStyleBackColor = true;
             this.setinibutton.Click += new System.EventHandler(this.setinibutton_Click_1);
             // 
+            // button4
+            // 
+            this.button4.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+            this.button4.Location = new System.Drawing.Point(3, 40);
+            this.button4.Name = "button4";
+            this.button4.Size = new System.Drawing.Size(86, 23);
+            this.button4.TabIndex = 40;
+            this.button4.Text = "在主框架显示";
+            this.button4.UseVisualStyleBackColor = true;
+            this.button4.Click += new System.EventHandler(this.button4_Click);
+            // 
             // profileDisplay
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -307,6 +320,7 @@ namespace nwpProfiler
         private System.Windows.Forms.PictureBox profilePicture;
         private renvofen.micaps3.ColorLegend colorLegend1;
         private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button button4;
         public System.Windows.Forms.ListBox listBox2;
         public System.Windows.Forms.ListBox listBox1;
     }

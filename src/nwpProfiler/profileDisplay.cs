@@ -592,6 +592,7 @@ namespace nwpProfiler
             space.basicPath = layerDataPath;
             space.getLayers(layerDataPath);
             if (space.layersPath == null) return;
+            arrayHeight = Array.ConvertAll(space.ilevel, level => level.ToString());
             // At least two pressure layers are needed to form a section; with fewer, the file list
             // stays empty.
             if (space.layersPath.Length < 2) return;
@@ -611,9 +612,8 @@ namespace nwpProfiler
                     Array.Sort(tmpfiles);//升序排序
                     for (int ii = tmpfiles.Length - 1; ii > -1; ii--)
                     {
-                        // Only the part after the last backslash is listed; the folder comes from
-                        // layersPath[0].
-                        string name = tmpfiles[ii].Substring(tmpfiles[ii].LastIndexOf("\\") + 1, tmpfiles[ii].Length - tmpfiles[ii].LastIndexOf("\\") - 1);
+                        // Only the file's own name is listed; the folder comes from layersPath[0].
+                        string name = Path.GetFileName(tmpfiles[ii]);
                         listBox2.Items.Add(name);
                        
                     }

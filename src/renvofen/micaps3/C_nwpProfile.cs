@@ -617,7 +617,7 @@ namespace renvofen.micaps3
             {
                 System.DateTime baseTime;
                 int num3;
-                System.DateTime fileDateTime = this.getDateTimeFromFilename(files[i], out baseTime, out num3);
+                System.DateTime fileDateTime = this.getDateTimeFromFilename(Path.GetFileName(files[i]), out baseTime, out num3);
                 if (fileDateTime == time)
                 {
                     realInterval = totalMinutes;
@@ -812,6 +812,7 @@ namespace renvofen.micaps3
         {
             StreamReader reader = null;
             base.cb_filename = filename;
+            this.fileDate = this.getDateTimeFromFilename(filename, out _, out _);
             // File type 0x12, which is 18 in decimal, is recorded for every file, not only for the
             // diamond 18 files detected below.
             base.cb_fileType = 0x12;

@@ -1,0 +1,296 @@
+/*
+ * Stand-in for the host program's native library micapsBaseA.dll: the grid file readers and
+ * the contour tracer that the plug-in calls (readMicaps4, readMicapsData11, contour2D).
+ * Each function returns a buffer the library keeps until its next call.
+ * Built by the stub project into libmicapsBaseA.so, the name Mono looks up for micapsBaseA.dll.
+ */
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+static float *buffer = NULL;
+static size_t bufferSize = 0;
+
+static float *reserve(size_t n)
+{
+    if (n > bufferSize)
+    {
+        float *b = realloc(buffer, n * sizeof(float));
+        if (b == NULL)
+            return NULL;
+        buffer = b;
+        bufferSize = n;
+    }
+    return buffer;
+}
+
+static float failed = -1;
+
+/* Opens a file named in the Windows form: a backslash counts as a separator. */
+static FILE *openFile(const char *filename)
+{
+    char path[4096];
+    size_t i;
+    for (i = 0; filename[i] != 0 && i < sizeof(path) - 1; i++)
+        path[i] = filename[i] == '\\' ? '/' : filename[i];
+    path[i] = 0;
+    return fopen(path, "r");
+}
+
+/* Skips the first line (diamond n description) and reads count numbers into values. */
+static int readNumbers(FILE *f, float *values, size_t count)
+{
+    size_t i;
+    for (i = 0; i < count; i++)
+        if (fscanf(f, "%f", &values[i]) != 1)
+            return 0;
+    return 1;
+}
+
+static FILE *openGrid(const char *filename)
+{
+    int c;
+    FILE *f = openFile(filename);
+    if (f == NULL)
+        return NULL;
+    while ((c = fgetc(f)) != EOF && c != '\n')
+        ;
+    return f;
+}
+
+/*
+ * Diamond 4: 19 header numbers (year month day hour lead level lonStep latStep startLon endLon
+ * startLat endLat lonCount latCount contourStep contourStart contourEnd smooth bold), then
+ * lonCount * latCount values. Buffer: status, isize, jsize, startLon, startLat, endLon, endLat,
+ * lonStep, latStep, max, min, values.
+ */
+float *readMicaps4(const char *filename)
+{
+    float head[19];
+    float *out;
+    size_t n, i;
+    FILE *f = openGrid(filename);
+    if (f == NULL)
+        return &failed;
+    if (!readNumbers(f, head, 19) || head[12] < 1 || head[13] < 1)
+    {
+        fclose(f);
+        return &failed;
+    }
+    n = (size_t)head[12] * (size_t)head[13];
+    out = reserve(11 + n);
+    if (out == NULL || !readNumbers(f, out + 11, n))
+    {
+        fclose(f);
+        return &failed;
+    }
+    fclose(f);
+    out[0] = 0;
+    out[1] = head[12];
+    out[2] = head[13];
+    out[3] = head[8];
+    out[4] = head[10];
+    out[5] = head[9];
+    out[6] = head[11];
+    out[7] = head[6];
+    out[8] = head[7];
+    out[9] = out[10] = out[11];
+    for (i = 0; i < n; i++)
+    {
+        if (out[11 + i] > out[9]) out[9] = out[11 + i];
+        if (out[11 + i] < out[10]) out[10] = out[11 + i];
+    }
+    return out;
+}
+
+/*
+ * Diamond 11: 14 header numbers (year month day hour lead level lonStep latStep startLon endLon
+ * startLat endLat lonCount latCount), then the u values and the v values. Buffer: status, the 14
+ * numbers, u values, v values.
+ */
+float *readMicapsData11(const char *filename)
+{
+    float head[14];
+    float *out;
+    size_t n;
+    FILE *f = openGrid(filename);
+    if (f == NULL)
+        return &failed;
+    if (!readNumbers(f, head, 14) || head[12] < 1 || head[13] < 1)
+    {
+        fclose(f);
+        return &failed;
+    }
+    n = (size_t)head[12] * (size_t)head[13];
+    out = reserve(15 + 2 * n);
+    if (out == NULL || !readNumbers(f, out + 15, 2 * n))
+    {
+        fclose(f);
+        return &failed;
+    }
+    fclose(f);
+    out[0] = 0;
+    memcpy(out + 1, head, sizeof(head));
+    return out;
+}
+
+/*
+ * Contour tracing. The crossings of one level lie on grid edges: edge id e < (isiz-1)*jsiz is
+ * the edge from (i, j) to (i+1, j) with e = i + j*(isiz-1); the others are the edges from
+ * (i, j) to (i, j+1). Each cell joins the crossings on its edges in pairs; since every edge
+ * belongs to at most two cells, following the pairs from edge to edge gives the polylines.
+ */
+static int isiz_, jsiz_;
+static const float *grid_;
+
+static int edgeCount(void)
+{
+    return (isiz_ - 1) * jsiz_ + isiz_ * (jsiz_ - 1);
+}
+
+static void edgeEnds(int e, int *i0, int *j0, int *i1, int *j1)
+{
+    int h = (isiz_ - 1) * jsiz_;
+    if (e < h)
+    {
+        *i0 = e % (isiz_ - 1); *j0 = e / (isiz_ - 1);
+        *i1 = *i0 + 1; *j1 = *j0;
+    }
+    else
+    {
+        e -= h;
+        *i0 = e % isiz_; *j0 = e / isiz_;
+        *i1 = *i0; *j1 = *j0 + 1;
+    }
+}
+
+/* The crossing of level on edge e, in grid positions, or 0 when it does not cross. */
+static int crossing(int e, float level, float *x, float *y)
+{
+    int i0, j0, i1, j1;
+    float a, b, t;
+    edgeEnds(e, &i0, &j0, &i1, &j1);
+    a = grid_[i0 + j0 * isiz_];
+    b = grid_[i1 + j1 * isiz_];
+    if ((a >= level) == (b >= level))
+        return 0;
+    t = (level - a) / (b - a);
+    *x = i0 + t * (i1 - i0);
+    *y = j0 + t * (j1 - j0);
+    return 1;
+}
+
+/* Appends v to the buffer at filled, growing it as needed. */
+static size_t filled;
+static int put(float v)
+{
+    if (filled >= bufferSize && reserve(bufferSize * 2 + 64) == NULL)
+        return 0;
+    buffer[filled++] = v;
+    return 1;
+}
+
+float *contour2D(const float *grid, float hund, int isiz, int jsiz, int mode, float startv, float endv,
+                 float interval, const float *anaValue, int LineNum, float StartLon, float StartLat,
+                 float LonInterval, float LatInterval)
+{
+    int edges, lv, i, j, k, s, ok = 1;
+    int *link, *used;
+    float x, y;
+
+    if (isiz < 2 || jsiz < 2)
+        return NULL;
+    isiz_ = isiz; jsiz_ = jsiz; grid_ = grid;
+    edges = edgeCount();
+    /* link[2e], link[2e+1]: the edges joined to edge e, -1 for none */
+    link = malloc(sizeof(int) * 2 * edges);
+    used = malloc(sizeof(int) * edges);
+    if (link == NULL || used == NULL)
+        ok = 0;
+    filled = 0;
+    ok = ok && put(0) && put(0);
+    for (lv = 0; lv < LineNum && ok; lv++)
+    {
+        float level = anaValue[lv];
+        for (k = 0; k < 2 * edges; k++) link[k] = -1;
+        for (k = 0; k < edges; k++) used[k] = 0;
+        for (j = 0; j < jsiz - 1; j++)
+        {
+            for (i = 0; i < isiz - 1; i++)
+            {
+                /* the cell's edges in turn: bottom, right, top, left */
+                int h = (isiz - 1) * jsiz;
+                int cell[4], hit[4], n = 0;
+                float v[4];
+                v[0] = grid[i + j * isiz]; v[1] = grid[i + 1 + j * isiz];
+                v[2] = grid[i + 1 + (j + 1) * isiz]; v[3] = grid[i + (j + 1) * isiz];
+                if (v[0] == hund || v[1] == hund || v[2] == hund || v[3] == hund)
+                    continue;
+                cell[0] = i + j * (isiz - 1);
+                cell[1] = h + (i + 1) + j * isiz;
+                cell[2] = i + (j + 1) * (isiz - 1);
+                cell[3] = h + i + j * isiz;
+                for (k = 0; k < 4; k++)
+                    if (crossing(cell[k], level, &x, &y))
+                        hit[n++] = cell[k];
+                if (n == 4)
+                {
+                    /* saddle: the pairs bottom-right and top-left cut off the corners (i+1, j)
+                       and (i, j+1); when the centre is on their side, cut off the other two */
+                    float centre = (v[0] + v[1] + v[2] + v[3]) / 4;
+                    if ((centre >= level) != (v[0] >= level))
+                    {
+                        int t = hit[0]; hit[0] = hit[1]; hit[1] = hit[2]; hit[2] = hit[3]; hit[3] = t;
+                    }
+                }
+                for (k = 0; k + 1 < n; k += 2)
+                {
+                    int a = hit[k], b = hit[k + 1];
+                    link[2 * a + (link[2 * a] >= 0)] = b;
+                    link[2 * b + (link[2 * b] >= 0)] = a;
+                }
+            }
+        }
+        /* open lines first (their ends have one link), then the closed ones */
+        for (s = 0; s < 2 && ok; s++)
+        {
+            for (k = 0; k < edges && ok; k++)
+            {
+                int prev = -1, e = k, points = 0;
+                size_t head = filled;
+                if (used[k] || link[2 * k] < 0 || (s == 0 && link[2 * k + 1] >= 0))
+                    continue;
+                ok = put(0) && put(level) && put((float)lv);
+                while (ok && e >= 0 && !used[e])
+                {
+                    int next = link[2 * e] != prev ? link[2 * e] : link[2 * e + 1];
+                    used[e] = 1;
+                    crossing(e, level, &x, &y);
+                    ok = put(StartLon + x * LonInterval) && put(StartLat + y * LatInterval);
+                    points++;
+                    prev = e;
+                    e = next;
+                }
+                if (ok && e == k)
+                {
+                    /* a closed line ends where it began */
+                    ok = put(buffer[head + 3]) && put(buffer[head + 4]);
+                    points++;
+                }
+                if (ok)
+                    buffer[head] = (float)points;
+            }
+        }
+    }
+    free(link);
+    free(used);
+    ok = ok && put(-1) && put(0) && put(0);
+    for (k = 0; k < 9 && ok; k++)
+        ok = put(0);
+    for (k = 0; k < isiz * jsiz && ok; k++)
+        ok = put(grid[k]);
+    if (!ok)
+        return NULL;
+    buffer[0] = (float)filled;
+    return buffer;
+}

@@ -1,0 +1,247 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using renvofen.micaps3;
+using Xunit;
+
+namespace nwpProfiler.Tests
+{
+    /// <summary>The space section window, run from the example's host as a user runs it.</summary>
+    public class SpaceSectionTests
+    {
+        static readonly DateTime t0 = new DateTime(2008, 3, 25, 20, 0, 0);
+
+        /// <summary>Opens the host on hgt (levels 200-1000) and chooses element and file.</summary>
+        static profileDisplay OpenAndChoose(Workspace w)
+        {
+            string file = null;
+            foreach (int level in new[] { 850, 500, 1000, 200 })
+                file = w.WriteGrid("hgt", level, t0, 0);
+            w.Open(file);
+            profileDisplay window = w.Host.layer.pdis;
+            window.listBox1.SelectedItem = "hgt";
+            window.listBox2.SelectedItem = "08032520.000";
+            return window;
+        }
+
+        static void AssertSectionFollowsField(nwpProfileSection space, int hours)
+        {
+            int n = space.profilePnts.Length;
+            Assert.Equal(n * space.ilevel.Length, space.proGrid.Length / 2);
+            for (int i = 0; i < space.ilevel.Length; i++)
+                for (int j = 0; j < n; j++)
+                    Assert.Equal(Workspace.Field(space.profilePnts[j].X, space.profilePnts[j].Y, space.ilevel[i], hours), space.proGrid[j + i * n], 2);
+        }
+
+        static bool Near(Bitmap bmp, float x, float y, Func<Color, bool> test)
+        {
+            for (int dx = -1; dx <= 2; dx++)
+                for (int dy = -1; dy <= 2; dy++)
+                    if (test(bmp.GetPixel((int)x + dx, (int)y + dy)))
+                        return true;
+            return false;
+        }
+
+        [Fact]
+        public void SpaceSectionDrawsTheFieldAlongTheClickedLine()
+        {
+            using (Workspace w = new Workspace())
+            {
+                w.WriteGrid("hgt", 200, t0.AddHours(-12), 0);
+                profileDisplay window = OpenAndChoose(w);
+                Assert.Same(w.Host.view, window.Parent);
+                Assert.Equal(new[] { "08032520.000", "08032508.000" }, window.listBox2.Items.Cast<string>());
+
+                w.Click(101, 21);
+                w.Click(119, 37);
+
+                nwpProfileSection space = window.space;
+                Assert.Equal(new[] { 200, 500, 850, 1000 }, space.ilevel);
+                Assert.Equal(new float[] { 102, 104, 106, 108, 110, 112, 114, 116, 118 }, space.profilePnts.Select(p => (float)Math.Round(p.X, 3)));
+                AssertSectionFollowsField(space, 0);
+
+                // the points where they were computed, and contour lines between them
+                Bitmap bmp = (Bitmap)Workspace.Get(window, "bmp");
+                Func<Color, bool> red = c => c.R > 200 && c.G < 150 && c.B < 150;
+                float y = space.yju[0] + space.yju[1];
+                Assert.True(Near(bmp, space.xju[0] + space.xju[1], y, red));
+                Assert.True(Near(bmp, space.xju.Sum(), y, red));
+                int blue = 0;
+                for (int x = (int)window.XOYR.Left + 2; x < window.XOYR.Right - 2; x++)
+                {
+                    Color c = bmp.GetPixel(x, (int)(window.XOYR.Top + window.XOYR.Height / 2));
+                    if (c.B > 200 && c.R < 180 && c.G < 180) blue++;
+                }
+                Assert.InRange(blue, 3, 60);
+            }
+        }
+
+        [Fact]
+        public void Diamond18SectionReadsTheListedLevelsAndHandsTheFileToTheHost()
+        {
+            using (Workspace w = new Workspace())
+            {
+                foreach (int level in new[] { 500, 700, 850 })
+                    w.WriteGrid("hgt", level, t0, 12);
+                string m18 = Path.Combine(w.Root, "section.m18");
+                File.WriteAllText(m18, "diamond 18 高度剖面\n8 3 25 20 12\n0\n\\data\\hgt\\500\\08032520.012\n3\n"
+                    + "\\data\\hgt\\500\\08032520.012\n\\data\\hgt\\700\\08032520.012\n\\data\\hgt\\850\\08032520.012\n");
+
+                w.Open(m18);
+                profileDisplay window = w.Host.layer.pdis;
+                Assert.Equal("MapHost - " + Workspace.Win(Path.Combine(w.Data, "hgt", "500", "08032520.012")), w.Host.Text);
+                Assert.False(window.listBox1.Enabled);
+                Assert.False(window.listBox2.Enabled);
+
+                w.Click(101, 21);
+                w.Click(119, 37);
+
+                nwpProfileSection space = window.space;
+                Assert.Equal(new[] { 500, 700, 850 }, space.ilevel);
+                AssertSectionFollowsField(space, 12);
+                Assert.Equal(new[] { 2008, 3, 26, 8, 720 }, new[] { space.m18year, space.m18month, space.m18day, space.m18hour, space.m18fcsthr });
+            }
+        }
+
+        [Fact]
+        public void PropertyGridSettingsTakeEffect()
+        {
+            using (Workspace w = new Workspace())
+            {
+                profileDisplay window = OpenAndChoose(w);
+                PropertyGrid grid = window.propertyGrid1;
+                string other = Path.Combine(w.Root, "other");
+                Directory.CreateDirectory(Path.Combine(other, "hgt", "500"));
+                Directory.CreateDirectory(Path.Combine(other, "rh", "500"));
+
+                Workspace.SetGrid(grid, "资料路径", other);
+                Assert.Equal(new[] { "hgt", "rh" }, window.listBox1.Items.Cast<string>());
+
+                Workspace.SetGrid(grid, "叠加显示", true);
+                Assert.False(window.sProperty.标题显示);
+                Workspace.SetGrid(grid, "叠加显示", false);
+                Assert.True(window.sProperty.标题显示);
+
+                Workspace.SetGrid(grid, "等值线的线数", 5);
+                Assert.Equal(13, window.sProperty.等值线的线数);
+
+                Workspace.SetGrid(grid, "配色方案", "浅蓝_深蓝");
+                Assert.Same(CWtColor.GetColorListFromNo(3), Workspace.Get(window, "Co"));
+            }
+        }
+
+        [Fact]
+        public void WriteSettingsIsReadByTheNextWindow()
+        {
+            using (Workspace w = new Workspace())
+            {
+                profileDisplay window = OpenAndChoose(w);
+                Workspace.SetGrid(window.propertyGrid1, "等值线的线数", 15);
+
+                string message = Workspace.CloseMessageBox(((Button)Workspace.Get(window, "setinibutton")).PerformClick);
+
+                Assert.Equal("成功写入配置文件！", message);
+                Assert.Contains("等值线的线数=15", File.ReadAllLines(Path.Combine(w.Module, "spacesection.ini")));
+                window.Close();
+                w.Flags.显示剖面窗口 = true;
+                w.Repaint();
+                Assert.NotSame(window, w.Host.layer.pdis);
+                Assert.Equal(15, w.Host.layer.pdis.sProperty.等值线的线数);
+            }
+        }
+
+        [Fact]
+        public void OpenInMainFrameHandsTheFileOfTheChosenHeightToTheHost()
+        {
+            using (Workspace w = new Workspace())
+            {
+                profileDisplay window = OpenAndChoose(w);
+                Assert.Equal(new[] { "200", "500", "850", "1000" }, new WeatherKindConverter().GetStandardValues(null).Cast<string>());
+
+                Workspace.SetGrid(window.propertyGrid1, "主框架等值线显示高度", "850");
+                ((Button)Workspace.Get(window, "button4")).PerformClick();
+
+                Assert.Equal("MapHost - " + w.Data + @"\hgt\850\08032520.000", w.Host.Text);
+            }
+        }
+
+        [Fact]
+        public void ClosingTheWindowClearsTheLayerFlag()
+        {
+            using (Workspace w = new Workspace())
+            {
+                w.Open(w.WriteGrid("hgt", 500, t0, 0));
+                profileDisplay window = w.Host.layer.pdis;
+
+                window.Close();
+                w.Repaint();
+
+                Assert.False(w.Flags.显示剖面窗口);
+                Assert.Same(window, w.Host.layer.pdis);
+                Assert.True(window.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void ProfilePointsFollowTheDenserCrossingsStrictlyInsideTheLine()
+        {
+            nwpProfileSection space = new nwpProfileSection(1, null);
+            space.LonNum = space.LatNum = 11;
+            space.ftlon = Enumerable.Range(0, 11).Select(i => 100f + 2 * i).ToArray();
+            space.ftlat = Enumerable.Range(0, 11).Select(j => 20f + 2 * j).ToArray();
+            space.startlon = 100; space.endlon = 120; space.startlat = 20; space.endlat = 40;
+
+            // mostly west-east: the longitude lines 102-118 are crossed, not the ends on 100 and 120
+            space.startP = new PointF(100, 21);
+            space.endP = new PointF(120, 26);
+            space.getPorfilePnts();
+            Assert.Equal(0, space.secDire);
+            Assert.Equal(new float[] { 102, 104, 106, 108, 110, 112, 114, 116, 118 }, space.profilePnts.Select(p => p.X));
+
+            // mostly south-north: the latitude lines
+            space.startP = new PointF(101, 21);
+            space.endP = new PointF(104, 39);
+            space.getPorfilePnts();
+            Assert.Equal(1, space.secDire);
+            Assert.Equal(new float[] { 22, 24, 26, 28, 30, 32, 34, 36, 38 }, space.profilePnts.Select(p => (float)Math.Round(p.Y, 3)));
+        }
+
+        [Fact]
+        public void BiInterpolateIsExactAtNodesAndBilinearBetween()
+        {
+            // 3 x 3 grid from 100E 20N every 2 degrees, value lon * lat
+            float[] grid = new float[9];
+            for (int k = 0; k < 9; k++)
+                grid[k] = (100 + 2 * (k % 3)) * (20 + 2 * (k / 3));
+            nwpProfileSection space = new nwpProfileSection(1, null);
+            Func<float, float, float> at = (lon, lat) => (float)Workspace.Call(space, typeof(nwpProfileSection), "biInterplotate", grid, lon, lat, 100f, 20f, 2f, 2f, 3, 3);
+
+            Assert.Equal(102f * 22f, at(102, 22), 2);
+            Assert.Equal((100f * 20 + 102 * 20 + 100 * 22 + 102 * 22) / 4, at(101, 21), 2);
+            Assert.Equal(0.75f * (102f * 22) + 0.25f * (104f * 22), at(102.5f, 22), 2);
+        }
+
+        [Fact]
+        public void GetLayersSortsLevelsAndGivesUpOnOtherFolders()
+        {
+            using (Workspace w = new Workspace())
+            {
+                foreach (string folder in new[] { "1000", "850", "70", "500" })
+                    Directory.CreateDirectory(Path.Combine(w.Data, "hgt", folder));
+                nwpProfileSection space = new nwpProfileSection(1, null);
+                string hgt = Workspace.Win(Path.Combine(w.Data, "hgt"));
+
+                space.getLayers(hgt);
+                Assert.Equal(new[] { 70, 500, 850, 1000 }, space.ilevel);
+                Assert.Equal(hgt + @"\70", space.layersPath[0]);
+                Assert.Equal(4, space.layerData.Length);
+
+                Directory.CreateDirectory(Path.Combine(w.Data, "hgt", "topo"));
+                space.getLayers(hgt);
+                Assert.Null(space.layersPath);
+            }
+        }
+    }
+}
