@@ -69,9 +69,10 @@ namespace nwpProfiler.Tests
                 Assert.True(Near(bmp, space.xju[0] + space.xju[1], y, red));
                 Assert.True(Near(bmp, space.xju.Sum(), y, red));
                 int blue = 0;
-                for (int x = (int)window.XOYR.Left + 2; x < window.XOYR.Right - 2; x++)
+                RectangleF plot = window.XOYR;
+                for (int x = (int)plot.Left + 2; x < plot.Right - 2; x++)
                 {
-                    Color c = bmp.GetPixel(x, (int)(window.XOYR.Top + window.XOYR.Height / 2));
+                    Color c = bmp.GetPixel(x, (int)(plot.Top + plot.Height / 2));
                     if (c.B > 200 && c.R < 180 && c.G < 180) blue++;
                 }
                 Assert.InRange(blue, 3, 60);
