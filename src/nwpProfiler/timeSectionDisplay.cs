@@ -14,20 +14,12 @@ namespace nwpProfiler
     public partial class timeSectionDisplay : Form, renvofen.micaps3.FORM_Interface
     {
         public event renvofen.micaps3.UIPanel disposePanel;
-        public void FireUIMessage(bool panelDisplosed, int fromPanel)
-        {
-            if (disposePanel != null)
-            {
-                if (GlobalRes.micapsLog != null)
-                    GlobalRes.micapsLog.WriteLine("--调用接口通知主程序--" + "关闭窗口" + DateTime.Now.ToLongTimeString() + "  " + fromPanel.ToString());
-                disposePanel(panelDisplosed, fromPanel, null, null);
-            }
-        }
 
-        //关闭事件，fromPanel 告诉主程序是哪个窗口
+        //关闭事件传递给主程序，fromPanel 告诉主程序是哪个窗口
         private void Panel_FormClosing(object sender, FormClosingEventArgs e)
         {
-            FireUIMessage(true, fromPanel);
+            if (disposePanel != null)
+                disposePanel(true, fromPanel, null, null);
         }
 
         public TimeProperty sProperty;
@@ -124,14 +116,9 @@ namespace nwpProfiler
         protected bool prepareRead()
         {
             if (weatherKind == null || !sProperty.iniOK) return false;
-            if (sProperty.最小间隔时间限制 < 1 || dateTimePicker1.Value > dateTimePicker2.Value) return false;
             time.basicPath = sProperty.资料路径 + "\\" + weatherKind;
             time.getLayers(time.basicPath);
-            if (time.layersPath == null)
-            {
-                time.timeSec = 0;
-                return false;
-            }
+            if (time.layersPath == null) return false;
             time.startDate = dateTimePicker1.Value;
             time.endDate = dateTimePicker2.Value;
             time.hrInterval = sProperty.最小间隔时间限制;

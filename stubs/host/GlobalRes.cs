@@ -63,7 +63,7 @@ namespace renvofen.micaps3
         public static int getIsolineInterval(float[] grid, int isiz, int jsiz, float undef, int maxLines, ref float startV, out float step, out float big)
         {
             float min = float.MaxValue, max = float.MinValue;
-            for (int i = 0; i < isiz * jsiz && i < grid.Length; i++)
+            for (int i = 0; i < isiz * jsiz; i++)
             {
                 if (grid[i] == undef) continue;
                 if (grid[i] < min) min = grid[i];
@@ -75,7 +75,6 @@ namespace renvofen.micaps3
                 big = startV;
                 return 1;
             }
-            if (maxLines < 1) maxLines = 1;
             if (max == min)
             {
                 startV = min;
@@ -109,9 +108,9 @@ namespace renvofen.micaps3
         public static PointF[] Spline3(int n, PointF[] points, int start, int end, int k, out int count)
         {
             int num = end - start + 1;
-            if (num < 3 || k < 2)
+            if (num < 3)
             {
-                count = Math.Max(num, 0);
+                count = num;
                 PointF[] same = new PointF[count];
                 Array.Copy(points, start, same, 0, count);
                 return same;

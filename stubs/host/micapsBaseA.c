@@ -26,18 +26,7 @@ static float *reserve(size_t n)
 
 static float failed = -1;
 
-/* Opens a file named in the Windows form: a backslash counts as a separator. */
-static FILE *openFile(const char *filename)
-{
-    char path[4096];
-    size_t i;
-    for (i = 0; filename[i] != 0 && i < sizeof(path) - 1; i++)
-        path[i] = filename[i] == '\\' ? '/' : filename[i];
-    path[i] = 0;
-    return fopen(path, "r");
-}
-
-/* Skips the first line (diamond n description) and reads count numbers into values. */
+/* Reads count numbers into values; 0 when the file ends first. */
 static int readNumbers(FILE *f, float *values, size_t count)
 {
     size_t i;
@@ -47,10 +36,18 @@ static int readNumbers(FILE *f, float *values, size_t count)
     return 1;
 }
 
+/* Opens a file named in the Windows form (a backslash counts as a separator) and skips its first
+   line, "diamond n description". */
 static FILE *openGrid(const char *filename)
 {
+    char path[4096];
+    size_t i;
     int c;
-    FILE *f = openFile(filename);
+    FILE *f;
+    for (i = 0; filename[i] != 0 && i < sizeof(path) - 1; i++)
+        path[i] = filename[i] == '\\' ? '/' : filename[i];
+    path[i] = 0;
+    f = fopen(path, "r");
     if (f == NULL)
         return NULL;
     while ((c = fgetc(f)) != EOF && c != '\n')
