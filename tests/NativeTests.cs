@@ -63,9 +63,9 @@ namespace nwpProfiler.Tests
 
         /// <summary>
         /// Draws the contours of a 6 x 4 grid into a bitmap: column i at x = 10 + 20 i, row j at
-        /// y = 10 + 20 j. Returns the columns of the bitmap that hold a pixel of the pen colour.
+        /// y = 10 + 20 j, band k filled with colour (20 k, 0, 0) when fill is on.
         /// </summary>
-        static bool[] ContourColumns(Func<int, float> value)
+        static Bitmap IsoLineBitmap(Func<int, float> value, bool fill)
         {
             float[] grid = new float[24];
             for (int k = 0; k < 24; k++)
@@ -75,15 +75,23 @@ namespace nwpProfiler.Tests
                 colors.Add(Color.FromArgb(k * 20, 0, 0));
             ProIsoLine isoline = new ProIsoLine();
             isoline.property.等值线显示 = true;
+            isoline.property.等值线填色 = fill;
             isoline.property.等值线画笔颜色 = Color.Blue;
             isoline.property.等值线的线数 = 13;
-            using (Bitmap bmp = new Bitmap(130, 80))
+            Bitmap bmp = new Bitmap(130, 80);
+            using (Graphics g = Graphics.FromImage(bmp))
             {
-                using (Graphics g = Graphics.FromImage(bmp))
-                {
-                    g.Clear(Color.White);
-                    isoline.isoLine(g, grid, new float[] { 10, 20, 20, 20, 20, 20 }, new float[] { 10, 20, 20, 20 }, colors);
-                }
+                g.Clear(Color.White);
+                isoline.isoLine(g, grid, new float[] { 10, 20, 20, 20, 20, 20 }, new float[] { 10, 20, 20, 20 }, colors);
+            }
+            return bmp;
+        }
+
+        /// <summary>The columns of the bitmap that hold a pixel of the pen colour.</summary>
+        static bool[] ContourColumns(Func<int, float> value)
+        {
+            using (Bitmap bmp = IsoLineBitmap(value, false))
+            {
                 bool[] blue = new bool[bmp.Width];
                 for (int x = 0; x < bmp.Width; x++)
                     for (int y = 12; y < 68; y++)
@@ -103,6 +111,29 @@ namespace nwpProfiler.Tests
                 Assert.False(blue[x], "a line at x = " + x);
 
             Assert.DoesNotContain(true, ContourColumns(i => 7));
+        }
+
+        [Fact]
+        public void IsoLineFillsEachBandWhenFillIsOnAndSkipsUndefinedCells()
+        {
+            // the levels 0, 0.5, ... 5 bound band k between x = 10 + 10 k and x = 20 + 10 k
+            using (Bitmap filled = IsoLineBitmap(i => i, true))
+            using (Bitmap plain = IsoLineBitmap(i => i, false))
+            {
+                for (int k = 0; k < 10; k++)
+                {
+                    Assert.Equal(Color.FromArgb(k * 20, 0, 0).ToArgb(), filled.GetPixel(15 + 10 * k, 40).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), plain.GetPixel(15 + 10 * k, 40).ToArgb());
+                }
+            }
+            // an undefined last column: its cells stay white and the levels 0, 0.25, ... 4 come
+            // from the other columns alone, band k between x = 10 + 5 k and x = 15 + 5 k
+            using (Bitmap filled = IsoLineBitmap(i => i < 5 ? i : 999999, true))
+            {
+                for (int k = 0; k < 12; k++)
+                    Assert.Equal(Color.FromArgb(k * 20, 0, 0).ToArgb(), filled.GetPixel(12 + 5 * k, 40).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), filled.GetPixel(100, 40).ToArgb());
+            }
         }
     }
 }

@@ -275,7 +275,7 @@ namespace nwpProfiler
             float[] anaValue = null;
             int[] clrs = null;
             int jplus = LineNum;
-            float hund = 999;
+            float hund = 999999;
             int i;
             float startV = numMin;
             float interval = (float)((numMax - numMin) / LineNum);
@@ -293,7 +293,7 @@ namespace nwpProfiler
             }
 
             // The jsiz passed last goes into the parameter named jplus.
-            anaRet = micapsCntrShad(grid1, isiz, jsiz, anaValue, clrs, LineNum, 999, 0, 0, 1, 1, jsiz);
+            anaRet = micapsCntrShad(grid1, isiz, jsiz, anaValue, clrs, LineNum, hund, 0, 0, 1, 1, jsiz);
             if (anaRet != null)
             {
                 anaLine = new float[(int)(*anaRet) - 9 - isiz * jsiz];
@@ -409,6 +409,9 @@ namespace nwpProfiler
                 mPen = new Pen(property.等值线画笔颜色, 2);
                 int LineNum;
                 LineNum = property.等值线的线数;
+                // The bands are filled first, so the lines are drawn over them.
+                if (property.等值线填色)
+                    isoLDraw(pDC, mPen, grid, xju, yju, LineNum, 0, 0, ListColor);
                 // Passing 0 for both limits is harmless, because isoLanalysisL takes the levels
                 // from getIsolineInterval.
                 isoLDrawL(pDC, mPen, grid, xju, yju, LineNum, 0, 0, ListColor);

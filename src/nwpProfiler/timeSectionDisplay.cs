@@ -191,13 +191,18 @@ namespace nwpProfiler
                         dPoint[t + r * time.xju.Length] = new PointF(xPos, yPos);
                     }
                 }
-                float y = 0;
+                float y = 0, lastY = -1000;
                 for (int r = 0; r < time.yju.Length; r++)
                 {
                     y += time.yju[r];
                     string txt = yLabel(r);
                     SizeF size = g.MeasureString(txt, font);
-                    g.DrawString(txt, font, brush, XOYR.X - size.Width - 5, y - size.Height / 2);
+                    // 相邻行太近时隔开标注
+                    if (Math.Abs(y - lastY) >= size.Height)
+                    {
+                        g.DrawString(txt, font, brush, XOYR.X - size.Width - 5, y - size.Height / 2);
+                        lastY = y;
+                    }
                     g.DrawLine(bPen, XOYR.X - 4, y, XOYR.X, y);
                 }
                 if (sProperty.标题显示)

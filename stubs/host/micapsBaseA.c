@@ -1,6 +1,7 @@
 /*
  * Stand-in for the host program's native library micapsBaseA.dll: the grid file readers and
- * the contour tracer that the plug-in calls (readMicaps4, readMicapsData11, contour2D).
+ * the contour tracer and band filler that the plug-in calls (readMicaps4, readMicapsData11,
+ * contour2D, micapsCntrShad).
  * Each function returns a buffer the library keeps until its next call.
  * Built by the stub project into libmicapsBaseA.so, the name Mono looks up for micapsBaseA.dll.
  */
@@ -187,6 +188,22 @@ static int put(float v)
     return 1;
 }
 
+/* Ends the buffer: the end record (-1, 0, 0), zeros zeros and the n grid values, then the total
+   count in [0]. NULL when ok is already 0 or the buffer cannot grow. */
+static float *finish(int ok, int zeros, const float *grid, int n)
+{
+    int k;
+    ok = ok && put(-1) && put(0) && put(0);
+    for (k = 0; k < zeros && ok; k++)
+        ok = put(0);
+    for (k = 0; k < n && ok; k++)
+        ok = put(grid[k]);
+    if (!ok)
+        return NULL;
+    buffer[0] = (float)filled;
+    return buffer;
+}
+
 float *contour2D(const float *grid, float hund, int isiz, int jsiz, int mode, float startv, float endv,
                  float interval, const float *anaValue, int LineNum, float StartLon, float StartLat,
                  float LonInterval, float LatInterval)
@@ -281,13 +298,111 @@ float *contour2D(const float *grid, float hund, int isiz, int jsiz, int mode, fl
     }
     free(link);
     free(used);
-    ok = ok && put(-1) && put(0) && put(0);
-    for (k = 0; k < 9 && ok; k++)
-        ok = put(0);
-    for (k = 0; k < isiz * jsiz && ok; k++)
-        ok = put(grid[k]);
-    if (!ok)
+    return finish(ok, 9, grid, isiz * jsiz);
+}
+
+/*
+ * Filled bands. Each cell is split into two triangles, inside which the value is linear, so a
+ * triangle clipped to a band's range is a convex polygon and the polygons of all bands tile the
+ * grid. Band k holds the values from vs[k] up to vs[k+1]; band 0 also takes those below vs[0],
+ * the last band everything from vs[lvs-1] up.
+ */
+
+/* Keeps the part of the polygon in (n points of x, y, value) where the value is at least level
+   (above) or at most level (!above); writes it to out and returns its point count. */
+static int clip(const float *in, int n, float level, int above, float *out)
+{
+    int k, m = 0;
+    for (k = 0; k < n; k++)
+    {
+        const float *a = in + 3 * k, *b = in + 3 * ((k + 1) % n);
+        int inA = above ? a[2] >= level : a[2] <= level;
+        int inB = above ? b[2] >= level : b[2] <= level;
+        if (inA)
+        {
+            memcpy(out + 3 * m, a, 3 * sizeof(float));
+            m++;
+        }
+        if (inA != inB)
+        {
+            float t = (level - a[2]) / (b[2] - a[2]);
+            out[3 * m] = a[0] + t * (b[0] - a[0]);
+            out[3 * m + 1] = a[1] + t * (b[1] - a[1]);
+            out[3 * m + 2] = level;
+            m++;
+        }
+    }
+    return m;
+}
+
+/*
+ * Buffer: total count, 0, then per polygon its point count, vs[k], clrs[k] and the x,y pairs,
+ * an end record (-1, 0, 0), 7 zeros and the grid.
+ */
+float *micapsCntrShad(const float *r, int isiz, int jsiz, const float *vs, const int *clrs, int lvs,
+                      float u, float StartLon, float StartLat, float LonInterval, float LatInterval,
+                      int jplus)
+{
+    int i, j, k, t, n, m, p, ok;
+
+    if (isiz < 2 || jsiz < 2 || lvs < 1)
         return NULL;
-    buffer[0] = (float)filled;
-    return buffer;
+    filled = 0;
+    ok = put(0) && put(0);
+    for (k = 0; k < lvs && ok; k++)
+    {
+        for (j = 0; j < jsiz - 1 && ok; j++)
+        {
+            for (i = 0; i < isiz - 1 && ok; i++)
+            {
+                /* the corners (i, j), (i+1, j), (i+1, j+1), (i, j+1) as x, y, value */
+                float c[12], a[24], b[24];
+                int skip = 0;
+                for (p = 0; p < 4; p++)
+                {
+                    c[3 * p] = (float)(i + (p == 1 || p == 2));
+                    c[3 * p + 1] = (float)(j + (p >= 2));
+                    c[3 * p + 2] = r[(int)c[3 * p] + (int)c[3 * p + 1] * isiz];
+                    skip |= c[3 * p + 2] == u;
+                }
+                if (skip)
+                    continue;
+                /* the triangles of corners 0, 1, 2 and 0, 2, 3 */
+                for (t = 0; t < 2 && ok; t++)
+                {
+                    memcpy(a, c, 3 * sizeof(float));
+                    memcpy(a + 3, c + 3 * (t + 1), 6 * sizeof(float));
+                    n = 3;
+                    if (k > 0)
+                    {
+                        n = clip(a, n, vs[k], 1, b);
+                        memcpy(a, b, 3 * n * sizeof(float));
+                    }
+                    if (k < lvs - 1)
+                    {
+                        n = clip(a, n, vs[k + 1], 0, b);
+                        memcpy(a, b, 3 * n * sizeof(float));
+                    }
+                    /* drop repeated points; what is left of fewer than 3 has no area */
+                    m = 0;
+                    for (p = 0; p < n; p++)
+                    {
+                        if (m > 0 && a[3 * p] == a[3 * (m - 1)] && a[3 * p + 1] == a[3 * (m - 1) + 1])
+                            continue;
+                        a[3 * m] = a[3 * p];
+                        a[3 * m + 1] = a[3 * p + 1];
+                        m++;
+                    }
+                    if (m > 1 && a[0] == a[3 * (m - 1)] && a[1] == a[3 * (m - 1) + 1])
+                        m--;
+                    if (m < 3)
+                        continue;
+                    ok = put((float)m) && put(vs[k]) && put((float)clrs[k]);
+                    for (p = 0; p < m && ok; p++)
+                        ok = put(StartLon + a[3 * p] * LonInterval) && put(StartLat + a[3 * p + 1] * LatInterval);
+                }
+            }
+        }
+    }
+    return finish(ok, 7, r, isiz * jsiz);
 }
