@@ -357,15 +357,11 @@ float *micapsCntrShad(const float *r, int isiz, int jsiz, const float *vs, const
             {
                 /* the corners (i, j), (i+1, j), (i+1, j+1), (i, j+1) as x, y, value */
                 float c[12], a[24], b[24];
-                int skip = 0;
-                for (p = 0; p < 4; p++)
-                {
-                    c[3 * p] = (float)(i + (p == 1 || p == 2));
-                    c[3 * p + 1] = (float)(j + (p >= 2));
-                    c[3 * p + 2] = r[(int)c[3 * p] + (int)c[3 * p + 1] * isiz];
-                    skip |= c[3 * p + 2] == u;
-                }
-                if (skip)
+                c[0] = c[9] = (float)i; c[3] = c[6] = (float)(i + 1);
+                c[1] = c[4] = (float)j; c[7] = c[10] = (float)(j + 1);
+                c[2] = r[i + j * isiz]; c[5] = r[i + 1 + j * isiz];
+                c[8] = r[i + 1 + (j + 1) * isiz]; c[11] = r[i + (j + 1) * isiz];
+                if (c[2] == u || c[5] == u || c[8] == u || c[11] == u)
                     continue;
                 /* the triangles of corners 0, 1, 2 and 0, 2, 3 */
                 for (t = 0; t < 2 && ok; t++)
