@@ -101,6 +101,7 @@ namespace nwpProfiler.Tests
 
                 nwpProfileSection space = window.space;
                 Assert.Equal(new[] { 500, 700, 850 }, space.ilevel);
+                Assert.Equal(new float[] { 500, 850 }, new float[] { window.YMax, window.YMin });
                 AssertSectionFollowsField(space, 12);
                 Assert.Equal(new[] { 2008, 3, 26, 8, 720 }, new[] { space.m18year, space.m18month, space.m18day, space.m18hour, space.m18fcsthr });
             }

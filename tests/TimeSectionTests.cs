@@ -99,6 +99,27 @@ namespace nwpProfiler.Tests
         }
 
         [Fact]
+        public void SwitchingBackShowsTheKeptWindow()
+        {
+            using (Workspace w = new Workspace())
+            {
+                WriteTimesAndOpen(w);
+                Assert.True(w.Host.layer.pdis.Visible);
+                w.Flags.显示时间剖面 = true;
+                w.Repaint();
+                w.Flags.显示剖面窗口 = true;
+                w.Repaint();
+                Assert.True(w.Host.layer.pdis.Visible);
+                Assert.False(w.Host.layer.tdis.Visible);
+
+                w.Flags.显示时间剖面 = true;
+                w.Repaint();
+                Assert.True(w.Host.layer.tdis.Visible);
+                Assert.False(w.Host.layer.pdis.Visible);
+            }
+        }
+
+        [Fact]
         public void ReadingATimeRangeLeavesMissingFilesUndefined()
         {
             using (Workspace w = new Workspace())

@@ -255,9 +255,14 @@ namespace nwpProfiler
             // x 300 area at (80, 50).
             XOYR = new RectangleF(80, 50f, profilePicture.Width - 120, profilePicture.Height - 140);
             // Pressure decreases upward: YMax (30 hPa) is the top and YMin (1060 hPa) the bottom.
-            // Both are replaced by the first and last loaded levels once layers are read.
+            // Once layers are read, both are the first and last loaded levels instead.
             YMax = 30;      
             YMin = 1060;
+            if (space != null && space.ilevel != null)
+            {
+                YMax = space.ilevel[0];
+                YMin = space.ilevel[space.ilevel.Length - 1];
+            }
             XMax = XOYR.Width;
             XMin = 0;
             if (space != null)

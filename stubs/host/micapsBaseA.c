@@ -337,7 +337,8 @@ static int clip(const float *in, int n, float level, int above, float *out)
 
 /*
  * Buffer: total count, 0, then per polygon its point count, vs[k], clrs[k] and the x,y pairs,
- * an end record (-1, 0, 0), 7 zeros and the grid.
+ * an end record (-1, 0, 0), 7 zeros and the grid. Each edge is written as 8 equal pieces, so
+ * that the spline the plug-in draws through the points stays on the straight edges.
  */
 float *micapsCntrShad(const float *r, int isiz, int jsiz, const float *vs, const int *clrs, int lvs,
                       float u, float StartLon, float StartLat, float LonInterval, float LatInterval,
@@ -393,9 +394,15 @@ float *micapsCntrShad(const float *r, int isiz, int jsiz, const float *vs, const
                         m--;
                     if (m < 3)
                         continue;
-                    ok = put((float)m) && put(vs[k]) && put((float)clrs[k]);
-                    for (p = 0; p < m && ok; p++)
-                        ok = put(StartLon + a[3 * p] * LonInterval) && put(StartLat + a[3 * p + 1] * LatInterval);
+                    ok = put((float)(8 * m)) && put(vs[k]) && put((float)clrs[k]);
+                    for (p = 0; p < 8 * m && ok; p++)
+                    {
+                        /* point p % 8 eighths of the way along the edge from corner p / 8 */
+                        const float *e0 = a + 3 * (p / 8), *e1 = a + 3 * ((p / 8 + 1) % m);
+                        float f = (p % 8) / 8.0f;
+                        ok = put(StartLon + (e0[0] + f * (e1[0] - e0[0])) * LonInterval)
+                            && put(StartLat + (e0[1] + f * (e1[1] - e0[1])) * LatInterval);
+                    }
                 }
             }
         }

@@ -278,6 +278,8 @@ namespace renvofen.micaps3
                     this.todis.Visible = true;
                     this.todis.BringToFront();
                 }
+                this.todis.Visible = true;
+                this.todis.BringToFront();
                 this.todis.prepareData();
                 this.todis.drawProfile();
                 this.todis.propertyGrid1.Refresh();
@@ -423,6 +425,8 @@ namespace renvofen.micaps3
                     this.pdis.Visible = true;
                     this.pdis.BringToFront();
                 }
+                this.pdis.Visible = true;
+                this.pdis.BringToFront();
                 // The time panel is hidden rather than disposed, so its state survives a switch
                 // back.
                 if (this.tdis != null)
@@ -542,6 +546,8 @@ namespace renvofen.micaps3
                     this.tdis.Visible = true;
                     this.tdis.BringToFront();
                 }
+                this.tdis.Visible = true;
+                this.tdis.BringToFront();
                 if (this.pdis != null)
                 {
                     if (!this.pdis.IsDisposed)
