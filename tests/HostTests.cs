@@ -51,6 +51,8 @@ namespace nwpProfiler.Tests
                 string first = w.WriteGrid("hgt", 500, t0.AddHours(-12), 0);
                 string nearest = w.WriteGrid("hgt", 500, t0, 0);
                 w.WriteGrid("hgt", 500, t0.AddHours(12), 0);
+                // a name that is not a time, sorted before the nearest file
+                File.WriteAllText(Path.Combine(Path.GetDirectoryName(first), "08032510.txt"), "");
                 C_nwpProfile layer = w.Open(first).layer;
                 double minutes;
 
@@ -72,13 +74,17 @@ namespace nwpProfiler.Tests
         }
 
         [Fact]
-        public void BeforeDisposeGivesBackOnlyItsOwnToolbar()
+        public void BeforeDisposeClosesItsWindowsAndGivesBackOnlyItsOwnToolbar()
         {
             using (Workspace w = new Workspace())
             {
                 w.Open(w.WriteGrid("hgt", 500, t0, 0));
+                w.Flags.时间水平剖面 = true;
+                w.Repaint();
                 Assert.Equal("RENVOFEN_MICAPS3_NUMPROFILE", GlobalRes.currentToolBarRegisterModualName);
-                w.Host.Close();
+                w.Host.layer.beforeDispose();
+                Assert.True(w.Host.layer.pdis.IsDisposed);
+                Assert.True(((System.Windows.Forms.Form)Workspace.Get(w.Host.layer, "todis")).IsDisposed);
                 Assert.Equal("RENVOFEN_MICAPS3_MAIN", GlobalRes.currentToolBarRegisterModualName);
 
                 C_nwpProfile layer = new C_nwpProfile();

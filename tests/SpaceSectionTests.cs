@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -26,13 +27,17 @@ namespace nwpProfiler.Tests
             return window;
         }
 
-        static void AssertSectionFollowsField(nwpProfileSection space, int hours)
+        /// <summary>The section holds Field at its points, then -Field for the v of a vector grid.</summary>
+        static void AssertSectionFollowsField(nwpProfileSection space, int hours, int components = 1)
         {
             int n = space.profilePnts.Length;
-            Assert.Equal(n * space.ilevel.Length, space.proGrid.Length / 2);
-            for (int i = 0; i < space.ilevel.Length; i++)
-                for (int j = 0; j < n; j++)
-                    Assert.Equal(Workspace.Field(space.profilePnts[j].X, space.profilePnts[j].Y, space.ilevel[i], hours), space.proGrid[j + i * n], 2);
+            Assert.Equal(n * space.ilevel.Length * components, space.proGrid.Length);
+            for (int k = 0; k < space.proGrid.Length; k++)
+            {
+                int i = k / n % space.ilevel.Length, j = k % n;
+                float value = Workspace.Field(space.profilePnts[j].X, space.profilePnts[j].Y, space.ilevel[i], hours);
+                Assert.Equal(k < n * space.ilevel.Length ? value : -value, space.proGrid[k], 2);
+            }
         }
 
         static bool Near(Bitmap bmp, float x, float y, Func<Color, bool> test)
@@ -76,6 +81,75 @@ namespace nwpProfiler.Tests
                     if (c.B > 200 && c.R < 180 && c.G < 180) blue++;
                 }
                 Assert.InRange(blue, 3, 60);
+            }
+        }
+
+        [Fact]
+        public void VectorSectionHoldsBothComponents()
+        {
+            using (Workspace w = new Workspace())
+            {
+                w.WriteGrid("wind", 850, t0, 0, true);
+                w.Open(w.WriteGrid("wind", 500, t0, 0, true));
+                profileDisplay window = w.Host.layer.pdis;
+                window.listBox1.SelectedItem = "wind";
+                window.listBox2.SelectedItem = "08032520.000";
+
+                w.Click(101, 21);
+                w.Click(119, 37);
+
+                Assert.Equal("the eleven kind", window.space.crossKind);
+                AssertSectionFollowsField(window.space, 0, 2);
+            }
+        }
+
+        [Fact]
+        public void FilesThatCannotBeReadAreLeftOutAndLeftClosed()
+        {
+            using (Workspace w = new Workspace())
+            {
+                // level 500 holds station data, and an empty file is listed beside the grids
+                foreach (int level in new[] { 850, 1000, 200 })
+                    w.WriteGrid("hgt", level, t0, 0);
+                File.WriteAllText(w.WriteGrid("hgt", 500, t0, 0), "diamond 3 站点\n");
+                string empty = Path.Combine(w.Data, "hgt", "200", "08032508.000");
+                File.WriteAllText(empty, "");
+                w.Open(Path.Combine(w.Data, "hgt", "200", "08032520.000"));
+                profileDisplay window = w.Host.layer.pdis;
+                window.listBox1.SelectedItem = "hgt";
+                window.listBox2.SelectedItem = "08032520.000";
+
+                w.Click(101, 21);
+                w.Click(119, 37);
+
+                nwpProfileSection space = window.space;
+                int n = space.profilePnts.Length;
+                Assert.Equal(Enumerable.Repeat(999999f, n), space.proGrid.Skip(n).Take(n));
+                Assert.Equal(Workspace.Field(space.profilePnts[0].X, space.profilePnts[0].Y, 850, 0), space.proGrid[2 * n], 2);
+                new FileStream(Path.Combine(w.Data, "hgt", "200", "08032520.000"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+
+                Assert.Equal("不支持打开的文件格式", Workspace.CloseMessageBox(() => window.listBox2.SelectedItem = "08032508.000"));
+                new FileStream(empty, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            }
+        }
+
+        [Fact]
+        public void SavePictureWritesTheChosenFormat()
+        {
+            using (Workspace w = new Workspace())
+            {
+                profileDisplay window = OpenAndChoose(w);
+                w.Click(101, 21);
+                w.Click(119, 37);
+                string png = Path.Combine(w.Root, "section.png");
+
+                Workspace.SaveInDialog(((Button)Workspace.Get(window, "button1")).PerformClick, png, 2);
+
+                using (Image image = Image.FromFile(png))
+                {
+                    Assert.Equal(ImageFormat.Png, image.RawFormat);
+                    Assert.Equal(((Control)Workspace.Get(window, "profilePicture")).Size, image.Size);
+                }
             }
         }
 
@@ -162,10 +236,13 @@ namespace nwpProfiler.Tests
                 profileDisplay window = OpenAndChoose(w);
                 Assert.Equal(new[] { "200", "500", "850", "1000" }, new WeatherKindConverter().GetStandardValues(null).Cast<string>());
 
+                int requests = 0;
+                w.Host.layer.DataChanged += delegate { requests++; };
                 Workspace.SetGrid(window.propertyGrid1, "主框架等值线显示高度", "850");
                 ((Button)Workspace.Get(window, "button4")).PerformClick();
 
                 Assert.Equal("MapHost - " + w.Data + @"\hgt\850\08032520.000", w.Host.Text);
+                Assert.Equal(1, requests);
             }
         }
 

@@ -45,17 +45,19 @@ namespace nwpProfiler.Tests
 
         /// <summary>
         /// Writes data\element\level\yyMMddHH.fff as diamond 4, valid at baseTime + lead, with
-        /// Field's values (hours counted from 2008-03-25 20:00 of the valid time).
+        /// Field's values (hours counted from 2008-03-25 20:00 of the valid time); as diamond 11
+        /// when vector, with u = Field and v = -Field.
         /// </summary>
-        public string WriteGrid(string element, int level, DateTime baseTime, int lead)
+        public string WriteGrid(string element, int level, DateTime baseTime, int lead, bool vector = false)
         {
             int hours = (int)(baseTime.AddHours(lead) - new DateTime(2008, 3, 25, 20, 0, 0)).TotalHours;
             StringBuilder text = new StringBuilder();
-            text.AppendFormat("diamond 4 {0}_{1}\n{2:yyyy M d H} {3} {1} 2 2 100 120 20 40 11 11 4 0 200 1 0\n", element, level, baseTime, lead);
-            for (int j = 0; j < 11; j++)
+            text.AppendFormat(vector ? "diamond 11 {0}_{1}\n{2:yyyy M d H} {3} {1} 2 2 100 120 20 40 11 11\n"
+                : "diamond 4 {0}_{1}\n{2:yyyy M d H} {3} {1} 2 2 100 120 20 40 11 11 4 0 200 1 0\n", element, level, baseTime, lead);
+            for (int k = 0; k < (vector ? 22 : 11); k++)
             {
                 for (int i = 0; i < 11; i++)
-                    text.Append(Field(100 + 2 * i, 20 + 2 * j, level, hours).ToString("0.###")).Append(' ');
+                    text.Append(((k < 11 ? 1 : -1) * Field(100 + 2 * i, 20 + 2 * (k % 11), level, hours)).ToString("0.###")).Append(' ');
                 text.Append('\n');
             }
             string folder = Path.Combine(Data, element, level.ToString());
@@ -126,26 +128,47 @@ namespace nwpProfiler.Tests
             return null;
         }
 
-        /// <summary>Runs action and closes the message box it shows; returns the message.</summary>
-        public static string CloseMessageBox(Action action)
+        /// <summary>Runs action and hands each window of type formType that it shows to answer.</summary>
+        static void Answer(Action action, string formType, Action<Form> answer)
         {
-            string message = null;
             Timer timer = new Timer();
             timer.Interval = 200;
             timer.Tick += delegate
             {
                 foreach (Form form in new ArrayList(Application.OpenForms))
                 {
-                    if (form.GetType().Name != "MessageBoxForm") continue;
-                    message = (string)Get(form, "msgbox_text");
-                    form.Close();
+                    if (form.GetType().Name == formType && form.Visible)
+                        answer(form);
                 }
             };
             timer.Start();
             action();
             timer.Stop();
             timer.Dispose();
+        }
+
+        /// <summary>Runs action and closes the message box it shows; returns the message.</summary>
+        public static string CloseMessageBox(Action action)
+        {
+            string message = null;
+            Answer(action, "MessageBoxForm", form =>
+            {
+                message = (string)Get(form, "msgbox_text");
+                form.Close();
+            });
             return message;
+        }
+
+        /// <summary>Runs action and saves as file of the type filterIndex (from 1) in the file dialog it shows.</summary>
+        public static void SaveInDialog(Action action, string file, int filterIndex)
+        {
+            Answer(action, "DialogForm", form =>
+            {
+                object dialog = Get(form, "owner");
+                ((ComboBox)Get(dialog, "fileTypeComboBox")).SelectedIndex = filterIndex - 1;
+                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = file;
+                ((Button)Get(dialog, "openSaveButton")).PerformClick();
+            });
         }
 
         /// <summary>A field of obj, private ones of its base classes included.</summary>

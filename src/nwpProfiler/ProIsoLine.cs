@@ -213,12 +213,16 @@ namespace nwpProfiler
                         pDC.DrawLines(sectionpen, lpPoint0);
                         sectionpen = mPen;
                     }
-                    // The label goes at the last spline point, so it reads lpPoint0[PointCount -
-                    // 1] even when no curve was drawn.
-                    pDC.DrawString(value.ToString(), new System.Drawing.Font("Times New Roman", 10), new SolidBrush(Color.FromArgb(0, 0, 0)), lpPoint0[PointCount - 1]);
+                    // The label goes at the last spline point, even when no curve was drawn; a
+                    // record that leaves no point gets no label.
+                    if (PointCount > 0)
+                        using (Font font = new System.Drawing.Font("Times New Roman", 10))
+                        using (SolidBrush brush = new SolidBrush(Color.FromArgb(0, 0, 0)))
+                            pDC.DrawString(value.ToString(), font, brush, lpPoint0[PointCount - 1]);
                     lpPoint0 = null;
                     TempPoints = null;
                 }
+                sectionpen.Dispose();
             }
         }
 
@@ -393,6 +397,7 @@ namespace nwpProfiler
                     pDC.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     if (mSolidBrush != null)
                         pDC.FillPolygon(mSolidBrush, lpPoint0);
+                    mSolidBrush.Dispose();
                 }
             }
         }
@@ -415,6 +420,7 @@ namespace nwpProfiler
                 // Passing 0 for both limits is harmless, because isoLanalysisL takes the levels
                 // from getIsolineInterval.
                 isoLDrawL(pDC, mPen, grid, xju, yju, LineNum, 0, 0, ListColor);
+                mPen.Dispose();
             }
         }
     }

@@ -46,10 +46,10 @@ namespace nwpProfiler
             String file_mm = shortfilename.Substring(2, 2);
             String file_dd = shortfilename.Substring(4, 2);
             String file_hh = shortfilename.Substring(6, 2);
-            Int32 hour = Convert.ToInt32(shortfilename.Substring(9, 3));            
             System.Globalization.Calendar myCalendar = CultureInfo.InvariantCulture.Calendar;
             try
             {
+                Int32 hour = Convert.ToInt32(shortfilename.Substring(9, 3));            
                 // Two-digit years 51–99 map to 19xx and 00–50 map to 20xx.
                 if (Convert.ToInt32(file_yy) > 50)
                 {
@@ -65,8 +65,8 @@ namespace nwpProfiler
             }
             catch
             {
-                // A month, day or hour out of range makes the DateTime constructor throw, which
-                // ends up here.
+                // Digits that are not a number, or a month, day or hour out of range, make the
+                // conversion or the DateTime constructor throw, which ends up here.
                 return false;          
             }
         }

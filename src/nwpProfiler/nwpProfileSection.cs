@@ -135,12 +135,13 @@ namespace nwpProfiler
                 layerData[iorder].grid=null;
                 return false;
             }
+            layerData[iorder] = new NWPLayerData();
 
             #region firstline
 
             StreamReader sd = new StreamReader(filename);
-            string ds = sd.ReadLine();
-            ds.ToLower(); 
+            string ds = sd.ReadLine() ?? "";
+            ds = ds.ToLower(); 
             string[] flye = GlobalRes.ToStringArrayLYA(ds);
             sd.Close();
             if (Convert.ToInt32(flye[0]) < 2)
@@ -460,11 +461,14 @@ namespace nwpProfiler
                 DateTime baseDate;
                 int fcstMinutes;
                 DateTime filedate = getDateTimeFromFilename(filepStr, out baseDate, out fcstMinutes);
-                m18year = filedate.Year;
-                m18month = filedate.Month;
-                m18day = filedate.Day;
-                m18hour = filedate.Hour;
-                m18fcsthr = fcstMinutes;
+                if (fcstMinutes >= 0)
+                {
+                    m18year = filedate.Year;
+                    m18month = filedate.Month;
+                    m18day = filedate.Day;
+                    m18hour = filedate.Hour;
+                    m18fcsthr = fcstMinutes;
+                }
             }
             catch { }
 
@@ -483,6 +487,7 @@ namespace nwpProfiler
             catch
             {
                 nl = 0;
+                checkFile.Close();
                 return null;
             }
 
@@ -784,7 +789,7 @@ namespace nwpProfiler
 
             int i, j;
             int lyerNum;
-            if (crossKind == "the four kind")
+            if (crossKind == "the eleven kind")
             {
                 proGrid = new float[profilePnts.Length * layerData.Length * 2];
                 for (i = 0; i < layerData.Length; i++)
@@ -908,25 +913,27 @@ namespace nwpProfiler
             try
             {
                 float f;
-                if (x != isiz && y != jsiz)
+                u = (u - slon) / loni;
+                v = (float)((v - slat) / lati);
+                // On the last column or row there is no next node, so only the other axis is
+                // interpolated.
+                if (x != isiz - 1 && y != jsiz - 1)
                 {
-                    u = (u - slon) / loni;
-                    v = (float)((v - slat) / lati);
                     float f1 = (u - x) * grid[x + 1 + y * isiz] + (1 - u + x) * grid[x + y * isiz];
                     float f2 = (u - x) * grid[x + 1 + (y + 1) * isiz] + (1 - u + x) * grid[x + (y + 1) * isiz];
                     f = (v - y) * f2 + (1 - v + y) * f1;
                     return f;
                 }
                 f = 0;
-                if ((x == isiz) && (y != jsiz))
+                if ((x == isiz - 1) && (y != jsiz - 1))
                 {
-                    f = (v - y) * grid[x + y * isiz] + (1 - v + y) * grid[x + (y + 1) * jsiz];
+                    f = (v - y) * grid[x + (y + 1) * isiz] + (1 - v + y) * grid[x + y * isiz];
                 }
-                if ((x != isiz) && (y == jsiz))
+                if ((x != isiz - 1) && (y == jsiz - 1))
                 {
-                    f = (u - x) * grid[x + (y - 1) * isiz] + (1 - u + x) * grid[x + 1 + (y - 1) * jsiz];
+                    f = (u - x) * grid[x + 1 + y * isiz] + (1 - u + x) * grid[x + y * isiz];
                 }
-                if ((x == isiz) && (y == jsiz))
+                if ((x == isiz - 1) && (y == jsiz - 1))
                 {
                     f = grid[isiz * jsiz - 1];
                 }
@@ -949,25 +956,25 @@ namespace nwpProfiler
             y = (int)((v - slat) / lati);
             try
             {
-                if (x != isiz && y != jsiz)
+                u = (u - slon) / loni;
+                v = (float)((v - slat) / lati);
+                if (x != isiz - 1 && y != jsiz - 1)
                 {
-                    u = (u - slon) / loni;
-                    v = (float)((v - slat) / lati);
                     f1 = (u - x) * grid[start + x + 1 + y * isiz] + (1 - u + x) * grid[start + x + y * isiz];
                     f2 = (u - x) * grid[start + x + 1 + (y + 1) * isiz] + (1 - u + x) * grid[start + x + (y + 1) * isiz];
                     f = (v - y) * f2 + (1 - v + y) * f1;
                     return f;
                 }
                 f = 0;
-                if ((x == isiz) && (y != jsiz))
+                if ((x == isiz - 1) && (y != jsiz - 1))
                 {
-                    f = (v - y) * grid[start + x + y * isiz] + (1 - v + y) * grid[start + x + (y + 1) * jsiz];
+                    f = (v - y) * grid[start + x + (y + 1) * isiz] + (1 - v + y) * grid[start + x + y * isiz];
                 }
-                if ((x != isiz) && (y == jsiz))
+                if ((x != isiz - 1) && (y == jsiz - 1))
                 {
-                    f = (u - x) * grid[start + x + (y - 1) * isiz] + (1 - u + x) * grid[start + x + 1 + (y - 1) * jsiz];
+                    f = (u - x) * grid[start + x + 1 + y * isiz] + (1 - u + x) * grid[start + x + y * isiz];
                 }
-                if ((x == isiz) && (y == jsiz))
+                if ((x == isiz - 1) && (y == jsiz - 1))
                 {
                     f = grid[start + isiz * jsiz - 1];
                 }
@@ -1083,7 +1090,7 @@ namespace nwpProfiler
             }
             else if (profileType == 2)// 类型2的数据不用变化
             {
-                if(timeSec==0)return;
+                if (timeSec == 0 || profilePnts == null) return;
                 maxDistance = (float)wholeLineDistance;//当前迭加的总长度
                 xOrg = 0;//画布起点坐标
                 xDt = 0;
@@ -1264,6 +1271,7 @@ namespace nwpProfiler
                 }
                 catch (Exception)
                 {
+                    fcstminutes = -1;
                 }
             }
             return tDate;

@@ -164,7 +164,9 @@ namespace nwpProfiler
                     actualX = space.profilePnts[ii].X;
                     actualY = space.profilePnts[ii].Y;
                     string str = "经" + Math.Round(actualX, 1).ToString() + "\n纬" + Math.Round(actualY, 1).ToString();
-                    SizeF size = grap.MeasureString(str, new Font("宋体", 8, FontStyle.Regular));
+                    SizeF size;
+                    using (Font font = new Font("宋体", 8, FontStyle.Regular))
+                        size = grap.MeasureString(str, font);
                     float xPos = 0;
                     // The x position of point ii is the running sum of xju[0..ii], so xju holds
                     // gaps between neighbouring points. The first gap is the offset from the left
@@ -239,10 +241,14 @@ namespace nwpProfiler
                     }
                     Circle.DrawCircle(grap,dPen, dPoint, 2);
                 }
+                dPen.Dispose();
                  
                 
                
             }
+            dashBrush.Dispose();
+            dashBrush2.Dispose();
+            pen.Dispose();
             profilePicture.Refresh();
             colorLegend1.Refresh();
         }
@@ -421,7 +427,7 @@ namespace nwpProfiler
         {
             string path = "error"; ;
             GlobalRes.DeployModual.TryGetValue("RENVOFEN_MICAPS3_NUMPROFILE", out path);
-            if (path == "error") return;
+            if (path == null) return;
             if (File.Exists(path + "\\spacesection.ini") && sProperty != null && sProperty.iniOK)
             {
                 if (IniIO.setIni(path + "\\spacesection.ini", sProperty))
@@ -530,7 +536,7 @@ namespace nwpProfiler
         {
              string path = "error";
              GlobalRes.DeployModual.TryGetValue("RENVOFEN_MICAPS3_NUMPROFILE",out path);
-            if (path == "error")return;
+            if (path == null)return;
             if (File.Exists(path + "\\spacesection.ini"))
             {
                 if (!IniIO.getIni(path + "\\spacesection.ini", sProperty))
@@ -660,7 +666,8 @@ namespace nwpProfiler
             // contain "diamond 4" or "diamond 11"; any other file is rejected before the profile
             // is built.
             StreamReader aReader = new StreamReader(selectPath + "\\" + fileName);
-            string temstr = aReader.ReadLine();
+            string temstr = aReader.ReadLine() ?? "";
+            aReader.Close();
             if (temstr.IndexOf("diamond 4") >= 0)
             {
                 CrossKind = "the four kind";
@@ -722,15 +729,17 @@ namespace nwpProfiler
             // remain.
             if (space == null || sProperty == null || !sProperty.iniOK  || space.profilePnts == null || space.profilePnts.Length <1)
             {
+                ggg.Dispose();
+                openbbmp.Dispose();
                 cB.colorBarBitmap = null;
                 colorLegend1.Refresh();
                 return;
             }
             else
             {
-                // A non-positive line count returns before a legend bitmap is attached.
-                if (sProperty.等值线的线数 <= 0) return;
                 ggg.Dispose();
+                // A non-positive line count returns before a legend bitmap is attached.
+                if (sProperty.等值线的线数 <= 0) { openbbmp.Dispose(); return; }
                 cB.colorBarBitmap = openbbmp;
                 openbbmp = null;
                 cB.Invalidate();
@@ -844,8 +853,14 @@ namespace nwpProfiler
 
                 try
                 {
-                    // The metafile uses the picture box's device context as reference. Whatever
-                    // extension is chosen in the dialog, the content written is a metafile.
+                    // PNG, GIF, BMP and JPEG take the picture as it is shown, in that format.
+                    if (saveFileDialog1.FilterIndex > 1)
+                    {
+                        using (Bitmap picture = bmp.Clone(new Rectangle(0, 0, profilePicture.Width, profilePicture.Height), bmp.PixelFormat))
+                            picture.Save(saveFileDialog1.FileName, new ImageFormat[] { ImageFormat.Png, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Jpeg }[saveFileDialog1.FilterIndex - 2]);
+                        return;
+                    }
+                    // The metafile uses the picture box's device context as reference.
                     MyMetaFile = new Metafile(saveFileDialog1.FileName, ipHdc);
 
                     gMetafile = Graphics.FromImage(MyMetaFile);
@@ -854,9 +869,8 @@ namespace nwpProfiler
                     // so the export keeps vector lines.
                     drawUpProfile(gMetafile);
 
-                    MyMetaFile.Dispose();
                     gMetafile.Dispose();
-                    picGraphics.ReleaseHdc(ipHdc);
+                    MyMetaFile.Dispose();
                 }
                 catch
                 {
@@ -864,6 +878,11 @@ namespace nwpProfiler
                         MessageBox.Show("无法创建矢量图！");
                     // A failed export clears the global WMF flag.
                     GlobalRes.saveWMF = false;
+                }
+                finally
+                {
+                    picGraphics.ReleaseHdc(ipHdc);
+                    picGraphics.Dispose();
                 }
             }
         }
@@ -927,7 +946,7 @@ namespace nwpProfiler
                 }
                 catch (Exception)
                 {
-                  
+                    fcstminutes = -1;
                 }
             }
             return dt;

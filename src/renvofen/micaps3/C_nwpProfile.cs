@@ -112,6 +112,11 @@ namespace renvofen.micaps3
                 this.tdis.Visible = false;
                 this.tdis.Dispose();
             }
+            if (this.todis != null)
+            {
+                this.todis.Visible = false;
+                this.todis.Dispose();
+            }
         }
 
         /// <summary>
@@ -229,7 +234,6 @@ namespace renvofen.micaps3
                         this.todis.Parent = base.map.ViewWidget;
                         this.todis.BringToFront();
                     }
-                    this.todis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     // This runs after the branch above, so every window ends up at the bottom-left
                     // of the view, 24 pixels above the bottom of the view area. Any placement made
                     // in that branch is overwritten.
@@ -273,7 +277,6 @@ namespace renvofen.micaps3
                         this.todis.Parent = base.map.ViewWidget;
                         this.todis.BringToFront();
                     }
-                    this.todis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     this.todis.Location = new Point(0, GlobalRes.viewAreaHeight - this.todis.Height - 0x18);
                     this.todis.Visible = true;
                     this.todis.BringToFront();
@@ -356,7 +359,6 @@ namespace renvofen.micaps3
                         this.pdis.Parent = base.map.ViewWidget;
                         this.pdis.BringToFront();
                     }
-                    this.pdis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 0x18);
                     this.pdis.Visible = true;
                     this.pdis.BringToFront();
@@ -420,7 +422,6 @@ namespace renvofen.micaps3
                         this.pdis.Parent = base.map.ViewWidget;
                         this.pdis.BringToFront();
                     }
-                    this.pdis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 0x18);
                     this.pdis.Visible = true;
                     this.pdis.BringToFront();
@@ -493,7 +494,6 @@ namespace renvofen.micaps3
                         this.tdis.Parent = base.map.ViewWidget;
                         this.tdis.BringToFront();
                     }
-                    this.tdis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     // The default pick point for a new time section is longitude 120, latitude 40,
                     // until the user clicks on the map.
                     this.tdis.sProperty.选点经度 = 120f;
@@ -539,7 +539,6 @@ namespace renvofen.micaps3
                         this.tdis.Parent = base.map.ViewWidget;
                         this.tdis.BringToFront();
                     }
-                    this.tdis.disposePanel += new UIPanel(this.HandleMessageFromPanel);
                     this.tdis.sProperty.选点经度 = 120f;
                     this.tdis.sProperty.选点纬度 = 40f;
                     this.tdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.tdis.Height - 0x18);
@@ -605,9 +604,9 @@ namespace renvofen.micaps3
 
         /// <summary>
         /// Returns the file in the same folder whose valid time is closest to specialTime, and sets
-        /// realInterval to the gap in minutes. The files are sorted by name first. As soon as a
-        /// name fails to parse, the search stops and returns "--" or the best interval found so
-        /// far. If the folder holds no files, files[0] throws.
+        /// realInterval to the gap in minutes. The files are sorted by name first. A name that fails
+        /// to parse is skipped; when none parses, "--" is returned. If the folder holds no files,
+        /// files[0] throws.
         /// </summary>
         public override string getFilenameByTimeInterval(string fullPathFile, int prevOrNext, System.DateTime specialTime, out double realInterval)
         {
@@ -626,8 +625,7 @@ namespace renvofen.micaps3
                 System.DateTime fileDateTime = this.getDateTimeFromFilename(Path.GetFileName(files[i]), out baseTime, out num3);
                 if (fileDateTime == time)
                 {
-                    realInterval = totalMinutes;
-                    return fullPathFileName;
+                    continue;
                 }
                 System.TimeSpan span = fileDateTime - specialTime;
                 double num5 = span.TotalMinutes;
@@ -642,7 +640,7 @@ namespace renvofen.micaps3
                 }
             }
             realInterval = totalMinutes;
-            return files[index];
+            return totalMinutes < System.TimeSpan.MaxValue.TotalMinutes ? files[index] : fullPathFileName;
         }
 
         /// <summary>
@@ -680,6 +678,7 @@ namespace renvofen.micaps3
                 }
                 catch (Exception)
                 {
+                    fcstminutes = -1;
                 }
             }
             return fileDateTime;
@@ -750,6 +749,7 @@ namespace renvofen.micaps3
                 if (this.currentPntNum4Profile > 1)
                 {
                     using (Graphics graphics = base.map.ViewWidget.CreateGraphics())
+                    using (System.Drawing.Pen routePen = new System.Drawing.Pen(Color.Blue, 2f))
                     {
                         float num3 = 0f;
                         float num4 = 0f;
@@ -760,7 +760,7 @@ namespace renvofen.micaps3
                             base.map.ScrTY(num5, num6, ref num7, ref num8);
                             if (i > 0)
                             {
-                                graphics.DrawLine(new System.Drawing.Pen(Color.Blue, 2f), num3, num4, num7, num8);
+                                graphics.DrawLine(routePen, num3, num4, num7, num8);
                             }
                             num3 = num7;
                             num4 = num8;
