@@ -237,7 +237,7 @@ namespace renvofen.micaps3
                     // This runs after the branch above, so every window ends up at the bottom-left
                     // of the view, 24 pixels above the bottom of the view area. Any placement made
                     // in that branch is overwritten.
-                    this.todis.Location = new Point(0, GlobalRes.viewAreaHeight - this.todis.Height - 0x18);
+                    this.todis.Location = new Point(0, GlobalRes.viewAreaHeight - this.todis.Height - 24);
                     this.todis.Visible = true;
                     this.todis.BringToFront();
                 }
@@ -277,7 +277,7 @@ namespace renvofen.micaps3
                         this.todis.Parent = base.map.ViewWidget;
                         this.todis.BringToFront();
                     }
-                    this.todis.Location = new Point(0, GlobalRes.viewAreaHeight - this.todis.Height - 0x18);
+                    this.todis.Location = new Point(0, GlobalRes.viewAreaHeight - this.todis.Height - 24);
                     this.todis.Visible = true;
                     this.todis.BringToFront();
                 }
@@ -359,7 +359,7 @@ namespace renvofen.micaps3
                         this.pdis.Parent = base.map.ViewWidget;
                         this.pdis.BringToFront();
                     }
-                    this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 0x18);
+                    this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 24);
                     this.pdis.Visible = true;
                     this.pdis.BringToFront();
                 }
@@ -422,7 +422,7 @@ namespace renvofen.micaps3
                         this.pdis.Parent = base.map.ViewWidget;
                         this.pdis.BringToFront();
                     }
-                    this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 0x18);
+                    this.pdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.pdis.Height - 24);
                     this.pdis.Visible = true;
                     this.pdis.BringToFront();
                 }
@@ -498,7 +498,7 @@ namespace renvofen.micaps3
                     // until the user clicks on the map.
                     this.tdis.sProperty.选点经度 = 120f;
                     this.tdis.sProperty.选点纬度 = 40f;
-                    this.tdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.tdis.Height - 0x18);
+                    this.tdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.tdis.Height - 24);
                     this.tdis.Visible = true;
                     this.tdis.BringToFront();
                 }
@@ -541,7 +541,7 @@ namespace renvofen.micaps3
                     }
                     this.tdis.sProperty.选点经度 = 120f;
                     this.tdis.sProperty.选点纬度 = 40f;
-                    this.tdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.tdis.Height - 0x18);
+                    this.tdis.Location = new Point(0, GlobalRes.viewAreaHeight - this.tdis.Height - 24);
                     this.tdis.Visible = true;
                     this.tdis.BringToFront();
                 }
@@ -665,7 +665,7 @@ namespace renvofen.micaps3
             {
                 try
                 {
-                    year = Convert.ToInt32(fullPathFile.Substring(0, 2)) + 0x7d0;
+                    year = Convert.ToInt32(fullPathFile.Substring(0, 2)) + 2000;
                     month = Convert.ToInt32(fullPathFile.Substring(2, 2));
                     day = Convert.ToInt32(fullPathFile.Substring(4, 2));
                     hour = Convert.ToInt32(fullPathFile.Substring(6, 2));
@@ -819,9 +819,9 @@ namespace renvofen.micaps3
             StreamReader reader = null;
             base.cb_filename = filename;
             this.fileDate = this.getDateTimeFromFilename(filename, out _, out _);
-            // File type 0x12, which is 18 in decimal, is recorded for every file, not only for the
-            // diamond 18 files detected below.
-            base.cb_fileType = 0x12;
+            // File type 18 is recorded for every file, not only for the diamond 18 files detected
+            // below.
+            base.cb_fileType = 18;
             try
             {
                 Stream stream = File.OpenRead(filename);
