@@ -184,10 +184,10 @@ namespace renvofen.micaps3
 
         public override void Draw(GLGraphics pDC)
         {
-            // num and num2 receive the converted coordinates of each route point in the drawing
-            // loop below.
-            float num = 0f;
-            float num2 = 0f;
+            // x and y receive the converted coordinates of each route point in the drawing loop
+            // below.
+            float x = 0f;
+            float y = 0f;
             // The time-horizontal section is checked first and then clears the other two flags.
             // This keeps only one section mode active at a time.
             if (this.property.时间水平剖面)
@@ -258,8 +258,8 @@ namespace renvofen.micaps3
                         {
                             if (GlobalRes.screenNum > 1)
                             {
-                                Screen screen2 = GlobalRes.screens[1];
-                                this.todis.Location = new Point(screen2.WorkingArea.Left, screen2.WorkingArea.Top);
+                                Screen screen = GlobalRes.screens[1];
+                                this.todis.Location = new Point(screen.WorkingArea.Left, screen.WorkingArea.Top);
                                 this.todis.WindowState = FormWindowState.Maximized;
                                 this.todis.Show();
                             }
@@ -340,8 +340,8 @@ namespace renvofen.micaps3
                         {
                             if (GlobalRes.screenNum > 1)
                             {
-                                Screen screen3 = GlobalRes.screens[1];
-                                this.pdis.Location = new Point(screen3.WorkingArea.Left, screen3.WorkingArea.Top);
+                                Screen screen = GlobalRes.screens[1];
+                                this.pdis.Location = new Point(screen.WorkingArea.Left, screen.WorkingArea.Top);
                                 this.pdis.WindowState = FormWindowState.Maximized;
                                 this.pdis.Show();
                             }
@@ -402,8 +402,8 @@ namespace renvofen.micaps3
                         {
                             if (GlobalRes.screenNum > 1)
                             {
-                                Screen screen4 = GlobalRes.screens[1];
-                                this.pdis.Location = new Point(screen4.WorkingArea.Left, screen4.WorkingArea.Top);
+                                Screen screen = GlobalRes.screens[1];
+                                this.pdis.Location = new Point(screen.WorkingArea.Left, screen.WorkingArea.Top);
                                 this.pdis.WindowState = FormWindowState.Maximized;
                                 this.pdis.Show();
                             }
@@ -438,21 +438,19 @@ namespace renvofen.micaps3
                     }
                 }
                 this.property.显示时间剖面 = false;
-                float num3 = 0f;
-                float num4 = 0f;
+                float prevX = 0f;
+                float prevY = 0f;
                 // The selected route is drawn in blue, and a line is drawn only once there is a
                 // previous point to join. With fewer than two points, nothing is drawn.
                 for (int index = 0; index < this.currentPntNum4Profile; index++)
                 {
-                    float num5 = this.profileRoad[index].X;
-                    float num6 = this.profileRoad[index].Y;
-                    base.map.MemTY(num5, num6, ref num, ref num2);
+                    base.map.MemTY(this.profileRoad[index].X, this.profileRoad[index].Y, ref x, ref y);
                     if (index > 0)
                     {
-                        pDC.DrawLine(Color.Blue, new PointF(num3, num4), new PointF(num, num2), 2f, basic.OPENGL.Entities.LineType.Solid);
+                        pDC.DrawLine(Color.Blue, new PointF(prevX, prevY), new PointF(x, y), 2f, basic.OPENGL.Entities.LineType.Solid);
                     }
-                    num3 = num;
-                    num4 = num2;
+                    prevX = x;
+                    prevY = y;
                 }
             }
             else if (this.property.显示时间剖面)
@@ -475,8 +473,8 @@ namespace renvofen.micaps3
                         {
                             if (GlobalRes.screenNum > 1)
                             {
-                                Screen screen5 = GlobalRes.screens[1];
-                                this.tdis.Location = new Point(screen5.WorkingArea.Left, screen5.WorkingArea.Top);
+                                Screen screen = GlobalRes.screens[1];
+                                this.tdis.Location = new Point(screen.WorkingArea.Left, screen.WorkingArea.Top);
                                 this.tdis.WindowState = FormWindowState.Maximized;
                                 this.tdis.Show();
                             }
@@ -520,8 +518,8 @@ namespace renvofen.micaps3
                         {
                             if (GlobalRes.screenNum > 1)
                             {
-                                Screen screen6 = GlobalRes.screens[1];
-                                this.tdis.Location = new Point(screen6.WorkingArea.Left, screen6.WorkingArea.Top);
+                                Screen screen = GlobalRes.screens[1];
+                                this.tdis.Location = new Point(screen.WorkingArea.Left, screen.WorkingArea.Top);
                                 this.tdis.WindowState = FormWindowState.Maximized;
                                 this.tdis.Show();
                             }
@@ -691,12 +689,12 @@ namespace renvofen.micaps3
 
         public override void ProcessMouseDown(int mouseId, int statusId, int KEYStatus, int x, int y)
         {
-            float num = 0f;
-            float num2 = 0f;
-            float num7 = 0f;
-            float num8 = 0f;
+            float lon = 0f;
+            float lat = 0f;
+            float screenX = 0f;
+            float screenY = 0f;
             // Converts the screen position to map longitude and latitude.
-            base.map.RevScrTY((float) x, (float) y, ref num, ref num2);
+            base.map.RevScrTY(x, y, ref lon, ref lat);
             if (this.property.显示时间剖面)
             {
                 // In time-vertical mode, each click moves the section point and redraws straight
@@ -704,10 +702,10 @@ namespace renvofen.micaps3
                 if (this.tdis.Visible && !this.tdis.IsDisposed)
                 {
                     string tmppath = base.cb_filename.Substring(0, base.cb_filename.LastIndexOf('\\'));
-                    this.tdis.sProperty.选点经度 = num;
-                    this.tdis.sProperty.选点纬度 = num2;
-                    this.tdis.time.tVerPointX = num;
-                    this.tdis.time.tVerPointY = num2;
+                    this.tdis.sProperty.选点经度 = lon;
+                    this.tdis.sProperty.选点纬度 = lat;
+                    this.tdis.time.tVerPointX = lon;
+                    this.tdis.time.tVerPointY = lat;
                     this.tdis.time.prepareTimeVerSectionGrid2D();
                     this.tdis.drawProfile();
                     this.tdis.propertyGrid1.Refresh();
@@ -733,9 +731,9 @@ namespace renvofen.micaps3
                 {
                     return;
                 }
-                base.map.RevScrTY((float) x, (float) y, ref num, ref num2);
-                this.profileRoad[this.currentPntNum4Profile].X = num;
-                this.profileRoad[this.currentPntNum4Profile].Y = num2;
+                base.map.RevScrTY(x, y, ref lon, ref lat);
+                this.profileRoad[this.currentPntNum4Profile].X = lon;
+                this.profileRoad[this.currentPntNum4Profile].Y = lat;
                 this.currentPntNum4Profile++;
                 // The route buffer holds 20 points. The counter is reset here, before the next
                 // click would overflow it.
@@ -751,19 +749,17 @@ namespace renvofen.micaps3
                     using (Graphics graphics = base.map.ViewWidget.CreateGraphics())
                     using (System.Drawing.Pen routePen = new System.Drawing.Pen(Color.Blue, 2f))
                     {
-                        float num3 = 0f;
-                        float num4 = 0f;
+                        float prevX = 0f;
+                        float prevY = 0f;
                         for (int i = 0; i < this.currentPntNum4Profile; i++)
                         {
-                            float num5 = this.profileRoad[i].X;
-                            float num6 = this.profileRoad[i].Y;
-                            base.map.ScrTY(num5, num6, ref num7, ref num8);
+                            base.map.ScrTY(this.profileRoad[i].X, this.profileRoad[i].Y, ref screenX, ref screenY);
                             if (i > 0)
                             {
-                                graphics.DrawLine(routePen, num3, num4, num7, num8);
+                                graphics.DrawLine(routePen, prevX, prevY, screenX, screenY);
                             }
-                            num3 = num7;
-                            num4 = num8;
+                            prevX = screenX;
+                            prevY = screenY;
                         }
                         graphics.Dispose();
                     }
@@ -799,8 +795,8 @@ namespace renvofen.micaps3
 
         public override void ProcessMouseMove(int mouseId, int statusId, int KEYStatus, int x, int y)
         {
-            float num = 0f;
-            float num2 = 0f;
+            float lon = 0f;
+            float lat = 0f;
             if (this.tdis != null)
             {
                 if (this.tdis.IsDisposed)
@@ -809,7 +805,7 @@ namespace renvofen.micaps3
                 }
                 if (this.tdis.Visible)
                 {
-                    base.map.RevScrTY((float) x, (float) y, ref num, ref num2);
+                    base.map.RevScrTY(x, y, ref lon, ref lat);
                 }
             }
         }
