@@ -570,8 +570,8 @@ namespace renvofen.micaps3
             string tmppath = base.cb_filename.Substring(0, base.cb_filename.LastIndexOf('\\'));
             for (int i = 0; i < this.currentPntNum4Profile; i++)
             {
-                markPath[i, 0] = (double) this.profileRoad[i].X;
-                markPath[i, 1] = (double) this.profileRoad[i].Y;
+                markPath[i, 0] = this.profileRoad[i].X;
+                markPath[i, 1] = this.profileRoad[i].Y;
             }
             this.pdis.prepareData();
             this.pdis.drawProfile();
@@ -608,37 +608,33 @@ namespace renvofen.micaps3
         /// </summary>
         public override string getFilenameByTimeInterval(string fullPathFile, int prevOrNext, System.DateTime specialTime, out double realInterval)
         {
-            string str = fullPathFile;
-            str = str.Substring(0, str.LastIndexOf('\\'));
-            string[] files = Directory.GetFiles(str, "*.*");
-            Array.Sort<string>(files);
-            System.DateTime time = new System.DateTime(1, 1, 1, 0, 0, 0);
+            string folder = fullPathFile.Substring(0, fullPathFile.LastIndexOf('\\'));
+            string[] files = Directory.GetFiles(folder, "*.*");
+            Array.Sort(files);
+            System.DateTime unparsed = new System.DateTime(1, 1, 1, 0, 0, 0);
             string fullPathFileName = "--";
             int index = 0;
-            double totalMinutes = System.TimeSpan.MaxValue.TotalMinutes;
+            double nearestMinutes = System.TimeSpan.MaxValue.TotalMinutes;
             for (int i = 0; i < files.Length; i++)
             {
-                System.DateTime baseTime;
-                int num3;
-                System.DateTime fileDateTime = this.getDateTimeFromFilename(Path.GetFileName(files[i]), out baseTime, out num3);
-                if (fileDateTime == time)
+                System.DateTime fileDateTime = this.getDateTimeFromFilename(Path.GetFileName(files[i]), out _, out _);
+                if (fileDateTime == unparsed)
                 {
                     continue;
                 }
-                System.TimeSpan span = fileDateTime - specialTime;
-                double num5 = span.TotalMinutes;
-                if (num5 < 0.0)
+                double minutes = (fileDateTime - specialTime).TotalMinutes;
+                if (minutes < 0.0)
                 {
-                    num5 = -num5;
+                    minutes = -minutes;
                 }
-                if (totalMinutes > num5)
+                if (nearestMinutes > minutes)
                 {
-                    totalMinutes = num5;
+                    nearestMinutes = minutes;
                     index = i;
                 }
             }
-            realInterval = totalMinutes;
-            return totalMinutes < System.TimeSpan.MaxValue.TotalMinutes ? files[index] : fullPathFileName;
+            realInterval = nearestMinutes;
+            return nearestMinutes < System.TimeSpan.MaxValue.TotalMinutes ? files[index] : fullPathFileName;
         }
 
         /// <summary>
@@ -649,30 +645,25 @@ namespace renvofen.micaps3
         /// </summary>
         public override System.DateTime getDateTimeFromFilename(string filename, out System.DateTime basetime, out int fcstminutes)
         {
-            int hour;
-            int day;
-            int month;
-            int year;
             System.DateTime fileDateTime = new System.DateTime(1, 1, 1, 0, 0, 0);
-            string fullPathFile = filename;
             // The part after the last backslash is kept, so both full paths and bare names work.
-            fullPathFile = fullPathFile.Substring(fullPathFile.LastIndexOf('\\') + 1, (fullPathFile.Length - fullPathFile.LastIndexOf('\\')) - 1);
+            string name = filename.Substring(filename.LastIndexOf('\\') + 1, (filename.Length - filename.LastIndexOf('\\')) - 1);
             basetime = System.DateTime.MinValue;
             fcstminutes = -1;
-            if (fullPathFile.Length == 12)
+            if (name.Length == 12)
             {
                 try
                 {
-                    year = Convert.ToInt32(fullPathFile.Substring(0, 2)) + 2000;
-                    month = Convert.ToInt32(fullPathFile.Substring(2, 2));
-                    day = Convert.ToInt32(fullPathFile.Substring(4, 2));
-                    hour = Convert.ToInt32(fullPathFile.Substring(6, 2));
-                    int num5 = Convert.ToInt32(fullPathFile.Substring(9, 3));
-                    fcstminutes = num5 * 60;
+                    int year = Convert.ToInt32(name.Substring(0, 2)) + 2000;
+                    int month = Convert.ToInt32(name.Substring(2, 2));
+                    int day = Convert.ToInt32(name.Substring(4, 2));
+                    int hour = Convert.ToInt32(name.Substring(6, 2));
+                    int leadHours = Convert.ToInt32(name.Substring(9, 3));
+                    fcstminutes = leadHours * 60;
                     fileDateTime = new System.DateTime(year, month, day);
-                    fileDateTime = fileDateTime.AddHours((double) hour);
+                    fileDateTime = fileDateTime.AddHours(hour);
                     basetime = fileDateTime;
-                    fileDateTime = fileDateTime.AddHours((double) num5);
+                    fileDateTime = fileDateTime.AddHours(leadHours);
                 }
                 catch (Exception)
                 {
@@ -827,18 +818,18 @@ namespace renvofen.micaps3
             {
                 return "File Not Exist";
             }
-            string s = reader.ReadLine();
+            string firstLine = reader.ReadLine();
             reader.Close();
-            string[] strArr = GlobalRes.ToStringArrayLYA(s);
-            int num = Convert.ToInt32(strArr[0]);
+            string[] fields = GlobalRes.ToStringArrayLYA(firstLine);
+            int fieldCount = Convert.ToInt32(fields[0]);
             // A header whose first fields are "diamond" and "18" switches Draw into self-read
             // mode, and the fourth field becomes the description. A header with too few fields
             // makes the indexing throw.
-            if ((num > 2) && ((strArr[1].ToLower() == "diamond") && (strArr[2] == "18")))
+            if ((fieldCount > 2) && ((fields[1].ToLower() == "diamond") && (fields[2] == "18")))
             {
                 this.readingMicaps18 = true;
                 this.micaps18file = filename;
-                this.file_description = strArr[3];
+                this.file_description = fields[3];
                 return "Success";
             }
             return "Success";
