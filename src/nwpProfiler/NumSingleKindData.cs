@@ -24,11 +24,10 @@ namespace nwpProfiler
                 string[] directories = System.IO.Directory.GetDirectories(this.sPathName);
                 for (int i = 0; i < directories.Length; i++)
                 {
-                    string str = directories[i];
-                    string str2 = System.IO.Path.GetFileName(str);
-                    if (str2 != "9999")
+                    string folderName = System.IO.Path.GetFileName(directories[i]);
+                    if (folderName != "9999")
                     {
-                        this.ListWeatherFolderNames.Add(str2);
+                        this.ListWeatherFolderNames.Add(folderName);
                     }
                 }
                 this.ListWeatherFolderNames.Sort();

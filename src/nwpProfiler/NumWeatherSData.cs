@@ -25,18 +25,17 @@ namespace nwpProfiler
                 string[] directories = System.IO.Directory.GetDirectories(this.pathName);
                 for (int i = 0; i < directories.Length; i++)
                 {
-                    string str2 = directories[i];
                     if (renvofen.micaps3.GlobalRes.micapsLog != null)
                     {
                         renvofen.micaps3.GlobalRes.micapsLog.WriteLine("LOG_12_剖面_层次判断" + this.pathName);
                     }
-                    string s = System.IO.Path.GetFileName(str2);
-                    if (s != "9999")
+                    string folderName = System.IO.Path.GetFileName(directories[i]);
+                    if (folderName != "9999")
                     {
                         // The names are stored as ints, so the sort is numeric: 850 comes before
                         // 1000, which a string sort would reverse.
-                        int num3 = Convert.ToInt32(s);
-                        this.ListHeightFolderNames.Add(num3);
+                        int level = Convert.ToInt32(folderName);
+                        this.ListHeightFolderNames.Add(level);
                     }
                 }
                 this.ListHeightFolderNames.Sort();
