@@ -989,32 +989,33 @@ namespace nwpProfiler
         //判断两直线是否相交 x y为相交点 为空值代表不相交 L11是线1的起点 L21是线2的起点坐标 L12、L22为终点
         private int GetIntersect(PointF L11, PointF L12, PointF L21, PointF L22, out float x, out float y)
         {
-            double num = L12.Y - L11.Y;
-            double num2 = L11.X - L12.X;
-            double num3 = L11.X * L12.Y - L12.X * L11.Y;
+            // Each line is written as a * x + b * y = c.
+            double a1 = L12.Y - L11.Y;
+            double b1 = L11.X - L12.X;
+            double c1 = L11.X * L12.Y - L12.X * L11.Y;
 
-            double num4 = L22.Y - L21.Y;
-            double num5 = L21.X - L22.X;
-            double num6 = L21.X * L22.Y - L22.X * L21.Y;
+            double a2 = L22.Y - L21.Y;
+            double b2 = L21.X - L22.X;
+            double c2 = L21.X * L22.Y - L22.X * L21.Y;
 
-            double d = (num * num5) - (num4 * num2);
+            double d = (a1 * b2) - (a2 * b1);
             x = 0;
             y = 0;
             double m;
             if (d == 0.0)
             {
-                if (num4 != 0.0)
-                    m = num / num4;
+                if (a2 != 0.0)
+                    m = a1 / a2;
                 else
-                    m = num2 / num5;
-                if ((num3 == 0.0) && (num6 == 0.0))
+                    m = b1 / b2;
+                if ((c1 == 0.0) && (c2 == 0.0))
                     return 2;
-                if (m == (num3 / num6))
+                if (m == (c1 / c2))
                     return 2;
                 return 0;
             }
-            x = (float)((num3 * num5 - num6 * num2) / d);
-            y = (float)((num * num6 - num4 * num3) / d);
+            x = (float)((c1 * b2 - c2 * b1) / d);
+            y = (float)((a1 * c2 - a2 * c1) / d);
             return 1;
 
         }
