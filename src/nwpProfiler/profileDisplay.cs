@@ -768,19 +768,19 @@ namespace nwpProfiler
         {
             Co = null;
             Co = new renvofen.micaps3.CColorList();
-            int num = 0;
+            int colorListNo = 0;
             if (sProperty != null)
             {
                 // Each scheme name maps to a table number; an unlisted name falls back to 0.
                 switch (sProperty.配色方案)
                 {
-                    case "红_绿_蓝": num = 0; break;
-                    case "Grids颜色": num = 1; break;
-                    case "浅红_深红": num = 2; break;
-                    case "浅蓝_深蓝": num = 3; break;
-                    case "红_蓝": num = 4; break;
+                    case "红_绿_蓝": colorListNo = 0; break;
+                    case "Grids颜色": colorListNo = 1; break;
+                    case "浅红_深红": colorListNo = 2; break;
+                    case "浅蓝_深蓝": colorListNo = 3; break;
+                    case "红_蓝": colorListNo = 4; break;
                 }
-                Co = renvofen.micaps3.CWtColor.GetColorListFromNo(num);
+                Co = renvofen.micaps3.CWtColor.GetColorListFromNo(colorListNo);
                 // The number of colour grades follows the configured contour line count.
                 Co.SumGrade = sProperty.等值线的线数;
             }

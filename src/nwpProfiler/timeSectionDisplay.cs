@@ -223,8 +223,8 @@ namespace nwpProfiler
         //配色方案的序号就是它在 ColorKindConverter 中的位置
         private void getColor()
         {
-            int num = Array.IndexOf(new ColorKindConverter().ColorKind, sProperty.配色方案);
-            Co = renvofen.micaps3.CWtColor.GetColorListFromNo(num < 0 ? 0 : num);
+            int colorListNo = Array.IndexOf(new ColorKindConverter().ColorKind, sProperty.配色方案);
+            Co = renvofen.micaps3.CWtColor.GetColorListFromNo(colorListNo < 0 ? 0 : colorListNo);
             Co.SumGrade = sProperty.等值线的线数;
         }
     }

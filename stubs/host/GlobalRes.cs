@@ -107,15 +107,15 @@ namespace renvofen.micaps3
         /// </summary>
         public static PointF[] Spline3(int n, PointF[] points, int start, int end, int k, out int count)
         {
-            int num = end - start + 1;
-            if (num < 3)
+            int inputCount = end - start + 1;
+            if (inputCount < 3)
             {
-                count = num;
+                count = inputCount;
                 PointF[] same = new PointF[count];
                 Array.Copy(points, start, same, 0, count);
                 return same;
             }
-            PointF[] result = new PointF[(num - 1) * k + 1];
+            PointF[] result = new PointF[(inputCount - 1) * k + 1];
             count = 0;
             for (int i = start; i < end; i++)
             {
