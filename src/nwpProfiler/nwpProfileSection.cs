@@ -1025,10 +1025,8 @@ namespace nwpProfiler
             float maxDistance;
             float xOrg, xDt;
             float yDt;
-            PointF xoy;
             PointF startPoint;
             float xPnt, yPnt;
-            float xd1 = 0,yd1=0;
             int i;
             //-----------------------剖面类型-------------------------//
             if (profileType == 1)
@@ -1061,8 +1059,6 @@ namespace nwpProfiler
                 }
                 xPnt = profilePnts[0].X; //起点坐标
                 yPnt = profilePnts[0].Y;
-
-                xd1 = 0;
 
                 if (xju.Length < 2)
                     return;
@@ -1106,7 +1102,6 @@ namespace nwpProfiler
                 xPnt = profilePnts[0].X; //起点坐标
                 yPnt = profilePnts[0].Y;
 
-                xd1 = 0;
           
                 if (xju.Length < 2)
                     return;

@@ -425,7 +425,7 @@ namespace nwpProfiler
         //写入配置文件
         private void setinibutton_Click_1(object sender, EventArgs e)
         {
-            string path = "error"; ;
+            string path = "error";
             GlobalRes.DeployModual.TryGetValue("RENVOFEN_MICAPS3_NUMPROFILE", out path);
             if (path == null) return;
             if (File.Exists(path + "\\spacesection.ini") && sProperty != null && sProperty.iniOK)
@@ -469,7 +469,6 @@ namespace nwpProfiler
             }
             if (space != null && sProperty != null && sProperty.iniOK)
             {
-                string abc;
                 // Turning overlay on hides the title so stacked drawings do not repeat it; turning
                 // it off shows the title again.
                 if (e.ChangedItem.Label.ToString() == "叠加显示" && sProperty.叠加显示 == true)
@@ -492,7 +491,6 @@ namespace nwpProfiler
                     }
                 }
                 //格点数据更改
-                abc = e.ChangedItem.Label.ToString();
                // Only changes to the start or end coordinates trigger a data reload and a
                // recompute of the plot area.
                if (e.ChangedItem.Label.ToString() == "起始点经度" || e.ChangedItem.Label.ToString() == "起始点纬度" || e.ChangedItem.Label.ToString() == "终止点经度" || e.ChangedItem.Label.ToString() == "终止点纬度")
