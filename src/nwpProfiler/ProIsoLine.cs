@@ -81,7 +81,7 @@ namespace nwpProfiler
             float[] anaValue = null;
             int jplus = LineNum;
             float startV = numMin;
-            float interval = (float)((numMax - numMin) / LineNum);
+            float interval = (numMax - numMin) / LineNum;
             int isiz = xju.Length;  //一共有多少 线
             int jsiz = yju.Length;
             // The returned count replaces LineNum, and ss receives the step between levels, so
@@ -93,7 +93,7 @@ namespace nwpProfiler
             int[] clrs = new int[LineNum];
             for (i = 0; i < LineNum; i++)
             {
-                clrs[i] = i; anaValue[i] = (float)(startV + i * ss);
+                clrs[i] = i; anaValue[i] = startV + i * ss;
             }
             // The native arguments use start 0,0 and step 1,1, so the returned points are in grid
             // index units; conv later maps them to drawing units.
@@ -243,14 +243,14 @@ namespace nwpProfiler
             float[] anaValue = null;
             int jplus = LineNum;
             float startV = numMin;
-            float interval = (float)((numMax - numMin) / LineNum);
+            float interval = (numMax - numMin) / LineNum;
             anaValue = new float[LineNum];
             int[] clrs = new int[LineNum];
             int isiz = xju.Length;  //一共有多少 线
             int jsiz = yju.Length;
             for (i = 0; i < LineNum; i++)
             {
-                clrs[i] = i; anaValue[i] = (float)(startV + i * interval);
+                clrs[i] = i; anaValue[i] = startV + i * interval;
             }
             anaRet = micapsCntrShadD(grid1, isiz, jsiz, anaValue, clrs, LineNum, 999, jsiz, xju, yju);
             if (anaRet != null)
@@ -282,7 +282,7 @@ namespace nwpProfiler
             float hund = 999999;
             int i;
             float startV = numMin;
-            float interval = (float)((numMax - numMin) / LineNum);
+            float interval = (numMax - numMin) / LineNum;
             int isiz = xju.Length;  //一共有多少 线
             int jsiz = yju.Length;
 
@@ -293,7 +293,7 @@ namespace nwpProfiler
             clrs = new int[LineNum];
             for (i = 0; i < LineNum; i++)
             {
-                clrs[i] = i; anaValue[i] = (float)(startV + i * numMin);
+                clrs[i] = i; anaValue[i] = startV + i * numMin;
             }
 
             // The jsiz passed last goes into the parameter named jplus.

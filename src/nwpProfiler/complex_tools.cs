@@ -255,10 +255,10 @@ namespace nwpProfiler
             if (fSpeed > 0)
             {
                 RotateCoord(ptf, out ptr, baseXY0, ang1, factor);
-                canvas.DrawLine(pen,(int) (basex), (int) (basey), (int)ptr.X, (int)ptr.Y);
+                canvas.DrawLine(pen, basex, basey, (int)ptr.X, (int)ptr.Y);
 
-                returnPoint.X = ((int)(basex) + (int)ptr.X) / 2;
-                returnPoint.Y = ((int)(basey) + (int)ptr.Y) / 2;
+                returnPoint.X = (basex + (int)ptr.X) / 2;
+                returnPoint.Y = (basey + (int)ptr.Y) / 2;
             }
 
 

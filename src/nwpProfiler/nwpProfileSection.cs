@@ -914,7 +914,7 @@ namespace nwpProfiler
             {
                 float f;
                 u = (u - slon) / loni;
-                v = (float)((v - slat) / lati);
+                v = (v - slat) / lati;
                 // On the last column or row there is no next node, so only the other axis is
                 // interpolated.
                 if (x != isiz - 1 && y != jsiz - 1)
@@ -957,7 +957,7 @@ namespace nwpProfiler
             try
             {
                 u = (u - slon) / loni;
-                v = (float)((v - slat) / lati);
+                v = (v - slat) / lati;
                 if (x != isiz - 1 && y != jsiz - 1)
                 {
                     f1 = (u - x) * grid[start + x + 1 + y * isiz] + (1 - u + x) * grid[start + x + y * isiz];
@@ -1043,12 +1043,12 @@ namespace nwpProfiler
                     return;
                 }
 
-                maxDistance = (float)wholeLineDistance;//当前迭加的总长度
+                maxDistance = wholeLineDistance;//当前迭加的总长度
                 xOrg = 0;//画布起点坐标
                 xDt = 0;
                 if ((maxDistance - xOrg) != 0)
                 {
-                    xDt = (float)(XOYR.Width / (maxDistance - xOrg));//两点之间的距离与左右坐标差值
+                    xDt = XOYR.Width / (maxDistance - xOrg);//两点之间的距离与左右坐标差值
                 }
                 yDt = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));//两点之间的距离与左右坐标差值
 
@@ -1088,12 +1088,12 @@ namespace nwpProfiler
             else if (profileType == 2)// 类型2的数据不用变化
             {
                 if (timeSec == 0 || profilePnts == null) return;
-                maxDistance = (float)wholeLineDistance;//当前迭加的总长度
+                maxDistance = wholeLineDistance;//当前迭加的总长度
                 xOrg = 0;//画布起点坐标
                 xDt = 0;
                 if ((maxDistance - xOrg) != 0)
                 {
-                    xDt = (float)(XOYR.Width / (maxDistance - xOrg));//两点之间的距离与左右坐标差值
+                    xDt = XOYR.Width / (maxDistance - xOrg);//两点之间的距离与左右坐标差值
                 }
                 yDt = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));//两点之间的距离与左右坐标差值
 

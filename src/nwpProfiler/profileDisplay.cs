@@ -290,7 +290,7 @@ namespace nwpProfiler
             // A zero x range leaves kx at its previous value instead of dividing by zero.
             if (XMax - XMin != 0) 
             {
-                kx = (float)(XOYR.Width / (XMax - XMin));
+                kx = XOYR.Width / (XMax - XMin);
             }
             // The vertical scale is logarithmic in pressure. With a 300 px height and 1060/30 hPa,
             // ky = 300 / (ln 1060 - ln 30) ≈ 300 / 3.565 ≈ 84 px per unit of ln p.
