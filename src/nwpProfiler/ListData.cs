@@ -7,7 +7,7 @@ namespace nwpProfiler
     {
         //共用的列表
         //等值线显示高度
-         public static string[] arrayWeatherKind;
+         public static string[] arrayHeight;
         
     }
 }

@@ -698,7 +698,7 @@ namespace nwpProfiler
         //设置高度值
         private void setListHeight()
         {
-            ListData.arrayWeatherKind = arrayHeight;
+            ListData.arrayHeight = arrayHeight;
         }
 
 

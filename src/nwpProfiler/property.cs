@@ -24,7 +24,7 @@ namespace nwpProfiler
         protected int dataStartLat;
         protected int dataEndLon; 
         protected int dataEndLat;
-        protected string weatherKind;
+        protected string mainFrameHeight;
         protected string dataPath;
         protected string s_PeiSe;
 
@@ -127,8 +127,8 @@ namespace nwpProfiler
         [Category("常用设置"), Description("主框架等值线显示高度"), Browsable(true), TypeConverterAttribute(typeof(WeatherKindConverter))]
         public string 主框架等值线显示高度
         {
-            get { return weatherKind; }
-            set { weatherKind = value; }
+            get { return mainFrameHeight; }
+            set { mainFrameHeight = value; }
         }
         [Category("常用设置"), Description("资料路径"), Editor(typeof(System.Windows.Forms.Design.FolderNameEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public string 资料路径
@@ -202,20 +202,20 @@ namespace nwpProfiler
     }
 
      /// <summary>
-     /// Gives the grid a drop-down of heights taken from ListData.arrayWeatherKind. The array is
+     /// Gives the grid a drop-down of heights taken from ListData.arrayHeight. The array is
      /// read on every open, so it must be filled before the list is shown.
      /// </summary>
      public class WeatherKindConverter : StringConverter
      {
-         public string[] weatherKind;
+         public string[] heights;
           public  override bool GetStandardValuesSupported(ITypeDescriptorContext context)
          {
              return true;
          }
           public override TypeConverter.StandardValuesCollection  GetStandardValues(ITypeDescriptorContext context)
          { 
-             weatherKind=ListData.arrayWeatherKind;
-             return new TypeConverter.StandardValuesCollection(weatherKind); 
+             heights=ListData.arrayHeight;
+             return new TypeConverter.StandardValuesCollection(heights); 
          }
      }
 
