@@ -20,7 +20,7 @@ namespace renvofen.micaps3
     {
         public nwpProfiler.profileDisplay pdis;
         public nwpProfiler.timeprofile tdis;
-        private DataChangedBySelf d;
+        private DataChangedBySelf dataChanged;
         private nwpProfiler.timeOrientialprofile todis;
         private C_nwpProfile_Property property;
         public int iyear;
@@ -57,12 +57,12 @@ namespace renvofen.micaps3
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.d = (DataChangedBySelf) Delegate.Combine(this.d, value);
+                this.dataChanged = (DataChangedBySelf) Delegate.Combine(this.dataChanged, value);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.d = (DataChangedBySelf) Delegate.Remove(this.d, value);
+                this.dataChanged = (DataChangedBySelf) Delegate.Remove(this.dataChanged, value);
             }
         }
 
@@ -157,7 +157,7 @@ namespace renvofen.micaps3
                     // This reads pdis without a null check, so it relies on the space-section
                     // panel having been created.
                     string needDisplayFile = this.pdis.needDisplayFile;
-                    if (this.d == null)
+                    if (this.dataChanged == null)
                     {
                         if (!GlobalRes.noMessageBox)
                         {
@@ -166,7 +166,7 @@ namespace renvofen.micaps3
                     }
                     else
                     {
-                        this.d.Invoke("READ_DATA_BY_MYSELF", needDisplayFile);
+                        this.dataChanged.Invoke("READ_DATA_BY_MYSELF", needDisplayFile);
                     }
                 }
             }
@@ -303,9 +303,9 @@ namespace renvofen.micaps3
                     {
                         this.pdis.readingMicaps18 = true;
                         string filename = this.pdis.space.readM18Data(this.micaps18file);
-                        if (this.d != null)
+                        if (this.dataChanged != null)
                         {
-                            this.d.Invoke("READ_DATA_BY_MYSELF", filename);
+                            this.dataChanged.Invoke("READ_DATA_BY_MYSELF", filename);
                         }
                         this.pdis.listBox1.Enabled = false;
                         this.pdis.listBox2.Enabled = false;
@@ -371,9 +371,9 @@ namespace renvofen.micaps3
                     {
                         this.pdis.readingMicaps18 = true;
                         string file = this.pdis.space.readM18Data(this.micaps18file);
-                        if (this.d != null)
+                        if (this.dataChanged != null)
                         {
-                            this.d.Invoke("READ_DATA_BY_MYSELF", file);
+                            this.dataChanged.Invoke("READ_DATA_BY_MYSELF", file);
                         }
                         this.pdis.listBox1.Enabled = false;
                         this.pdis.listBox2.Enabled = false;
@@ -612,7 +612,7 @@ namespace renvofen.micaps3
             string[] files = Directory.GetFiles(folder, "*.*");
             Array.Sort(files);
             System.DateTime unparsed = new System.DateTime(1, 1, 1, 0, 0, 0);
-            string fullPathFileName = "--";
+            string notFound = "--";
             int index = 0;
             double nearestMinutes = System.TimeSpan.MaxValue.TotalMinutes;
             for (int i = 0; i < files.Length; i++)
@@ -634,7 +634,7 @@ namespace renvofen.micaps3
                 }
             }
             realInterval = nearestMinutes;
-            return nearestMinutes < System.TimeSpan.MaxValue.TotalMinutes ? files[index] : fullPathFileName;
+            return nearestMinutes < System.TimeSpan.MaxValue.TotalMinutes ? files[index] : notFound;
         }
 
         /// <summary>
