@@ -139,18 +139,18 @@ namespace nwpProfiler
 
             #region firstline
 
-            StreamReader sd = new StreamReader(filename);
-            string ds = sd.ReadLine() ?? "";
-            ds = ds.ToLower(); 
-            string[] flye = GlobalRes.ToStringArrayLYA(ds);
-            sd.Close();
-            if (Convert.ToInt32(flye[0]) < 2)
+            StreamReader reader = new StreamReader(filename);
+            string firstLine = reader.ReadLine() ?? "";
+            firstLine = firstLine.ToLower(); 
+            string[] fields = GlobalRes.ToStringArrayLYA(firstLine);
+            reader.Close();
+            if (Convert.ToInt32(fields[0]) < 2)
                 return false;
             if (GlobalRes.micapsLog != null)
                 GlobalRes.micapsLog.WriteLine("LOG_12_剖面_读第四类数据" + filename);
 
             #endregion
-            if (flye[1] == "diamond" && flye[2] == "4")
+            if (fields[1] == "diamond" && fields[2] == "4")
             {
                 this.crossKind = "the four kind";
                 float* flys = readMicaps4(filename);
@@ -197,7 +197,7 @@ namespace nwpProfiler
                 latInterval = *(flys + 8);
  
             }
-            else if (flye[1] == "diamond" && flye[2] == "11")
+            else if (fields[1] == "diamond" && fields[2] == "11")
             {
                 this.crossKind = "the eleven kind";
                 float* flys = readMicapsData11(filename);
