@@ -720,26 +720,26 @@ namespace nwpProfiler
             if (cB == null)return;
             cB.Width = colorLegend1.Width;
             cB.Height = colorLegend1.Height; 
-            Bitmap openbbmp = new Bitmap(cB.Width, cB.Height);
-            Graphics ggg = Graphics.FromImage(openbbmp);
-            ggg.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+            Bitmap barBitmap = new Bitmap(cB.Width, cB.Height);
+            Graphics barGraphics = Graphics.FromImage(barBitmap);
+            barGraphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             // With no profile to show, the legend bitmap is cleared so an old legend does not
             // remain.
             if (space == null || sProperty == null || !sProperty.iniOK  || space.profilePnts == null || space.profilePnts.Length <1)
             {
-                ggg.Dispose();
-                openbbmp.Dispose();
+                barGraphics.Dispose();
+                barBitmap.Dispose();
                 cB.colorBarBitmap = null;
                 colorLegend1.Refresh();
                 return;
             }
             else
             {
-                ggg.Dispose();
+                barGraphics.Dispose();
                 // A non-positive line count returns before a legend bitmap is attached.
-                if (sProperty.等值线的线数 <= 0) { openbbmp.Dispose(); return; }
-                cB.colorBarBitmap = openbbmp;
-                openbbmp = null;
+                if (sProperty.等值线的线数 <= 0) { barBitmap.Dispose(); return; }
+                cB.colorBarBitmap = barBitmap;
+                barBitmap = null;
                 cB.Invalidate();
                 cB.BringToFront();
 
