@@ -194,6 +194,12 @@ namespace nwpProfiler.Tests
 
                 Workspace.SetGrid(grid, "资料路径", other);
                 Assert.Equal(new[] { "hgt", "rh" }, window.listBox1.Items.Cast<string>());
+                // A folder without the chosen element leaves the file list empty.
+                string rhOnly = Path.Combine(w.Root, "rhOnly");
+                Directory.CreateDirectory(Path.Combine(rhOnly, "rh", "500"));
+                Workspace.SetGrid(grid, "资料路径", rhOnly);
+                Assert.Equal(new[] { "rh" }, window.listBox1.Items.Cast<string>());
+                Assert.Empty(window.listBox2.Items);
 
                 Workspace.SetGrid(grid, "叠加显示", true);
                 Assert.False(window.sProperty.标题显示);

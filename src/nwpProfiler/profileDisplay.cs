@@ -597,6 +597,8 @@ namespace nwpProfiler
             if (weatherKind == null)return;
            if (weatherKind.Length < 1) return;
             layerDataPath = sProperty.资料路径 + "\\" + weatherKind;
+            // When the data folder has no folder for the chosen element, the file list stays empty.
+            if (!Directory.Exists(layerDataPath)) return;
 
             space.basicPath = layerDataPath;
             space.getLayers(layerDataPath);
